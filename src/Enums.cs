@@ -1,0 +1,2 @@
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;

@@ -1,0 +1,10 @@
+namespace Evneno.PDF
+{
+internal class FT_Matrix
+{
+    internal long xx;
+    internal long xy;
+    internal long yx;
+    internal long yy;
+} ;
+}

@@ -1,0 +1,6 @@
+namespace Evneno.PDF
+{
+internal class FT_Size_Internal
+{
+};
+}

@@ -1,0 +1,9 @@
+namespace Evneno.PDF
+{
+internal class FT_StreamDesc
+{
+    internal long value ;
+    internal object      pointer ;
+
+} ;
+}
