@@ -16,5 +16,13 @@ namespace Evneno.Jpeg {
             throw new AuxException(string.Format("AspJpeg.NET {2} has generated error #{1}: [ {0} ]",
                 err, (int)code, name.Version.ToString()));
         }
+
+        /// <summary>
+        /// Throws through Throw when the condition does not hold.
+        /// </summary>
+        public static void Check(bool condition, string err, JpegErrors code) {
+            if (!condition)
+                Throw(err, code);
+        }
     }
 }

@@ -1,0 +1,38 @@
+//#######################################################################
+
+using System.Runtime.InteropServices;
+
+namespace Evneno.Jpeg
+{
+	//#######################################################################
+	/// <summary>
+	/// Draws on the image; Pen, Brush and Font hold their settings on the image itself.
+	/// </summary>
+	[ComVisible(true)]
+	[
+		ProgId("Evneno.JpegCanvas")
+	]
+	public class JpegCanvas
+	{
+		internal JpegImage m_pJpegImage;
+		internal JpegPen m_pPen;
+		internal JpegBrush m_pBrush;
+
+		internal JpegCanvas(JpegImage pImage)
+		{
+			m_pJpegImage = pImage;
+			m_pPen = new JpegPen(pImage);
+			m_pBrush = new JpegBrush(pImage);
+		}
+
+		public JpegPen Pen
+		{
+			get{ return m_pPen; }
+		}
+
+		public JpegBrush Brush
+		{
+			get{ return m_pBrush; }
+		}
+	}
+}

@@ -1,0 +1,195 @@
+//#######################################################################
+
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.InteropServices;
+using BitMiracle.LibJpeg.Classic;
+
+namespace Evneno.Jpeg
+{
+	//#######################################################################
+	/// <summary>
+	/// An image in memory: its pixels, its drawing settings and its JPEG markers.
+	/// </summary>
+	[ComVisible(true)]
+	[
+		ProgId("Evneno.JpegImage")
+	]
+	public class JpegImage
+	{
+		internal CImage m_pImage;
+
+		// APP1 marker payloads (Exif, XMP) without marker code and length
+		internal List<PdfStream> m_arrMarkers = new List<PdfStream>();
+
+		// Brush
+		internal uint m_nBrushColor;
+		internal float m_fBrushOpacity = 1;
+
+		// Pen
+		internal uint m_nPenColor;
+		internal float m_fPenOpacity = 1;
+		internal float m_fPenWidth;
+		internal int m_nLineCap;
+		internal int m_nLineJoin;
+		internal float m_fMiterLimit;
+		internal float[] m_arrDashArray;
+		internal float m_fDashPhase;
+
+		// Font
+		internal float m_fRotation;
+		internal float m_fFontSize;
+		internal uint m_nFontColor;
+		internal int m_nFontWidth;
+		internal int m_nFontAlign;
+		internal float m_fFontSpacing;
+		internal bool m_bFontUnderlined;
+		internal float m_fFontOpacity = 1;
+
+		internal JpegCanvas m_pCanvas;
+		internal JpegUV m_pUV;
+
+		internal JpegImage(CImage pImage)
+		{
+			m_pImage = pImage;
+			m_pCanvas = new JpegCanvas(this);
+			m_pUV = new JpegUV(this);
+		}
+
+		public int Width
+		{
+			get{ return m_pImage.Width; }
+		}
+
+		public int Height
+		{
+			get{ return m_pImage.Height; }
+		}
+
+		//#######################################################################
+		/// <summary>
+		/// The colour components of one pixel.
+		/// </summary>
+		public byte[] this[int X, int Y]
+		{
+			get{ return m_pImage[X, Y]; }
+			set{ m_pImage[X, Y] = value; }
+		}
+
+		public JpegCanvas Canvas
+		{
+			get{ return m_pCanvas; }
+		}
+
+		public JpegUV UV
+		{
+			get{ return m_pUV; }
+		}
+
+		//#######################################################################
+		public void Save(string Path, JpegImageFormat Format)
+		{
+			using (FileStream stream = File.Create(Path))
+			{
+				SaveJpeg(stream);
+			}
+		}
+
+		internal void SaveJpeg(Stream stream)
+		{
+			jpeg_compress_struct jpegOut = new jpeg_compress_struct();
+			jpegOut.jpeg_stdio_dest(stream);
+			jpegOut.Image_width = m_pImage.Width;
+			jpegOut.Image_height = m_pImage.Height;
+			jpegOut.Input_components = m_pImage.m_nComponentCount;
+			jpegOut.In_color_space = m_pImage.m_nComponentCount == 1 ? J_COLOR_SPACE.JCS_GRAYSCALE :
+				m_pImage.m_nComponentCount == 4 ? J_COLOR_SPACE.JCS_CMYK : J_COLOR_SPACE.JCS_RGB;
+			jpegOut.jpeg_set_defaults();
+			jpegOut.jpeg_start_compress(true);
+
+			foreach (PdfStream pMarker in m_arrMarkers)
+				jpegOut.jpeg_write_marker((int)JPEG_MARKER.APP0 + 1, pMarker.ToBytes());
+
+			int nStride = m_pImage.Width * m_pImage.m_nComponentCount;
+			byte[][] row = new byte[1][];
+			row[0] = new byte[nStride];
+			for (int y = 0; y < m_pImage.Height; y++)
+			{
+				Array.Copy(m_pImage.m_data, y * nStride, row[0], 0, nStride);
+				jpegOut.jpeg_write_scanlines(row, 1);
+			}
+			jpegOut.jpeg_finish_compress();
+		}
+
+		//#######################################################################
+		/// <summary>
+		/// Method: 0 nearest neighbour, 1 bilinear, 2 bicubic, 3 and up the stock filters.
+		/// </summary>
+		public void Resize(int Width, int Height, int Method)
+		{
+			m_pImage.Resize(Width, Height, Method);
+		}
+
+		/// <summary>
+		/// The area may reach past the image; the part outside takes the brush colour.
+		/// </summary>
+		public void Crop(int X0, int Y0, int X1, int Y1)
+		{
+			m_pImage.Crop(X0, Y0, X1, Y1, m_nBrushColor);
+		}
+
+		public void Rotate(bool ClockWise)
+		{
+			m_pImage.Rotate(ClockWise);
+		}
+
+		public void RotateAnyDegree(float Angle, uint Color)
+		{
+			m_pImage.RotateAnyDegree(Angle, Color);
+		}
+
+		public void Flip(bool Horizontal, bool Vertical)
+		{
+			m_pImage.Flip(Horizontal, Vertical);
+		}
+
+		public void ToRGB()
+		{
+			m_pImage.ToRGB();
+		}
+
+		public void Grayscale(int Method)
+		{
+			m_pImage.Grayscale(Method);
+		}
+
+		public void ToGrayscale(int Method)
+		{
+			m_pImage.ToGrayscale(Method);
+		}
+
+		public void AdjustLuminanceSaturation(double InLuminanceMin, double InLuminanceMax,
+			double OutLuminanceMin, double OutLuminanceMax, double InSaturationMin,
+			double InSaturationMax, double OutSaturationMin, double OutSaturationMax)
+		{
+			m_pImage.AdjustLuminanceSaturation(InLuminanceMin, InLuminanceMax, OutLuminanceMin, OutLuminanceMax,
+				InSaturationMin, InSaturationMax, OutSaturationMin, OutSaturationMax);
+		}
+
+		public void Sepia(double Hue, double Contrast)
+		{
+			m_pImage.Sepia(Hue, Contrast);
+		}
+
+		public void ReplaceColor(uint OldColor, uint NewColor)
+		{
+			m_pImage.ReplaceColor(OldColor, NewColor);
+		}
+
+		public void Sharpen(double Radius, double Sigma, double Enforce)
+		{
+			m_pImage.Sharpen(Radius, Sigma, Enforce);
+		}
+	}
+}
