@@ -1253,22 +1253,8 @@ namespace Evneno.Jpeg
                 sat_offset = OutSaturationMin - sat_slope * InSaturationMin;
             }
 
-            // Effect makes no sense for one component (Grayscale Image)
-            if (m_nComponentCount != 3)
-                return;
-
-            int nij = 0;
-            _RGB RGB = new _RGB();
-            _HSL HSL = new _HSL();
-            for (int jj = 0; jj < Height; jj++)
+            MapHSL(delegate(_HSL HSL)
             {
-                for (int ii = 0; ii < Width; ii++)
-                {
-                    RGB.Red = m_data[nij];
-                    RGB.Green = m_data[nij + 1];
-                    RGB.Blue = m_data[nij + 2];
-                    AuxColorConverter.RGB2HSL(RGB, HSL);
-
                     // <---Output Calculate Value--->
                     // l = lum_slope*l+lum_offset
                     // s = sat_slope*s+sat_offset
@@ -1285,6 +1271,31 @@ namespace Evneno.Jpeg
                         HSL.Saturation = OutSaturationMin;
                     else
                         HSL.Saturation = sat_slope * HSL.Saturation + sat_offset;
+            });
+        }
+
+        /// <summary>
+        /// Turns each pixel into HSL, lets fnCorrect change it, and writes it back as RGB.
+        /// </summary>
+        internal void MapHSL(Action<_HSL> fnCorrect)
+        {
+            // Effect makes no sense for one component (Grayscale Image)
+            if (m_nComponentCount != 3)
+                return;
+
+            int nij = 0;
+            _RGB RGB = new _RGB();
+            _HSL HSL = new _HSL();
+            for (int jj = 0; jj < Height; jj++)
+            {
+                for (int ii = 0; ii < Width; ii++)
+                {
+                    RGB.Red = m_data[nij];
+                    RGB.Green = m_data[nij + 1];
+                    RGB.Blue = m_data[nij + 2];
+                    AuxColorConverter.RGB2HSL(RGB, HSL);
+
+                    fnCorrect(HSL);
 
                     AuxColorConverter.HSL2RGB(HSL, RGB);
 
@@ -1294,8 +1305,6 @@ namespace Evneno.Jpeg
                     nij += m_nComponentCount;
                 }
             }
-
-
         }
 
         internal void Sepia(double dblHue, double dblContrast)

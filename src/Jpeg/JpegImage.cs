@@ -191,5 +191,14 @@ namespace Evneno.Jpeg
 		{
 			m_pImage.Sharpen(Radius, Sigma, Enforce);
 		}
+
+		/// <summary>
+		/// FilterID as in FilterIDs: brightness, contrast, saturation, gaussian, sharpen, kernel,
+		/// threshold, edge.
+		/// </summary>
+		public void ApplyFilter(int FilterID, double Param, object VarParam)
+		{
+			CFilter.ApplyFilter(this, FilterID, Param, VarParam);
+		}
 	}
 }
