@@ -17,12 +17,14 @@ namespace Evneno.Jpeg
 		internal JpegImage m_pJpegImage;
 		internal JpegPen m_pPen;
 		internal JpegBrush m_pBrush;
+		internal JpegFont m_pFont;
 
 		internal JpegCanvas(JpegImage pImage)
 		{
 			m_pJpegImage = pImage;
 			m_pPen = new JpegPen(pImage);
 			m_pBrush = new JpegBrush(pImage);
+			m_pFont = new JpegFont(pImage);
 		}
 
 		public JpegPen Pen
@@ -33,6 +35,11 @@ namespace Evneno.Jpeg
 		public JpegBrush Brush
 		{
 			get{ return m_pBrush; }
+		}
+
+		public JpegFont Font
+		{
+			get{ return m_pFont; }
 		}
 	}
 }

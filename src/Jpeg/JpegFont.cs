@@ -182,9 +182,8 @@ namespace Evneno.Jpeg
 		for(; j < nLen && Text[j] == ' '; j++)
 			;
 
-		// When at most one character remains after the spaces, the direction follows the character
-		// before i.
-		if( j >= nLen - 1 )
+		// When only spaces remain, the direction follows the character before i.
+		if( j >= nLen )
 		{
 			// we are here if rest of Text has only spaces
 
