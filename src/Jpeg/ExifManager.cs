@@ -18,6 +18,7 @@ namespace Evneno.Jpeg
 			internal List<long> m_arrSLongs = new List<long>();
 			internal List<long> m_arrSLongs2 = new List<long>();
 			internal List<double> m_arrFloats = new List<double>();
+			internal PdfStream m_objStream = new PdfStream();	// BYTE, SBYTE, ASCII and UNDEFINED values
 		}
 		
 		internal List<ExifField> m_arrFields = new List<ExifField>();
@@ -230,6 +231,13 @@ namespace Evneno.Jpeg
 					}
 					
 					switch(field.m_nType) {
+					case TiffFieldType.TIFF_BYTE:
+					case TiffFieldType.TIFF_SBYTE:
+					case TiffFieldType.TIFF_ASCII:
+					case TiffFieldType.TIFF_UNDEFINED:	byte[] pBytes = new byte[field.m_nCount];
+														ReadBytes(pBytes, pBytes.Length);
+														field.m_objStream.Append(pBytes);
+														break;
 					case TiffFieldType.TIFF_SHORT:		for (int ii = 0; ii < field.m_nCount; ++ ii) 
 															field.m_arrLongs.Add(ReadShort());
 														break;
@@ -242,15 +250,15 @@ namespace Evneno.Jpeg
 															}
 														break;
 					case TiffFieldType.TIFF_SRATIONAL:	for (int ii = 0; ii < field.m_nCount; ++ ii) {
-															field.m_arrSLongs.Add((long)ReadLong());
-															field.m_arrSLongs2.Add((long)ReadLong());
+															field.m_arrSLongs.Add((int)ReadLong());
+															field.m_arrSLongs2.Add((int)ReadLong());
 															}
 														break;
 					case TiffFieldType.TIFF_SSHORT:		for (int ii = 0; ii < field.m_nCount; ++ ii) 
 															field.m_arrSShorts.Add((short)ReadShort());
 														break;
 					case TiffFieldType.TIFF_SLONG:		for (int ii = 0; ii < field.m_nCount; ++ ii)
-															field.m_arrSLongs.Add((long)ReadLong());
+															field.m_arrSLongs.Add((int)ReadLong());
 														break;					
 					}
 					m_nPtr = nNextInArray;			
@@ -438,10 +446,7 @@ namespace Evneno.Jpeg
 			case 33434:
 			case 33437:
 			case 37122:
-			case 37377:
 			case 37378:
-			case 37379:
-			case 37380:
 			case 37381:
 			case 37382:
 			case 37386:
@@ -452,6 +457,11 @@ namespace Evneno.Jpeg
 			case 41988:
 			case 42240:
 				nType = TiffFieldType.TIFF_RATIONAL;
+				break;
+			case 37377:
+			case 37379:
+			case 37380:
+				nType = TiffFieldType.TIFF_SRATIONAL;
 				break;
 			case 30:
 			case 258:

@@ -191,5 +191,42 @@ namespace Evneno.Jpeg
 		{
 			m_pImage.Sharpen(Radius, Sigma, Enforce);
 		}
+
+		//#######################################################################
+		/// <summary>
+		/// The fields of the Exif marker (main, Exif and GPS directories), one item a field.
+		/// </summary>
+		public List<JpegInfoItem> ReadExif()
+		{
+			ExifManager pExif = new ExifManager(this);
+			pExif.Parse();
+
+			List<JpegInfoItem> arrItems = new List<JpegInfoItem>();
+			foreach (ExifManager.ExifField pField in pExif.m_arrFields)
+			{
+				JpegInfoItem pItem = new JpegInfoItem();
+				string szName = pItem.Name, szDescr = null;
+				for (int ii = 0; ii < JpegInfo.EXIF_TAGS_COUNT; ++ii)
+				{
+					if (JpegInfo.m_arrExifMap[ii].m_nTag == (int)pField.m_nTag)
+					{
+						szName = JpegInfo.m_arrExifMap[ii].m_wszName;
+						szDescr = JpegInfo.m_arrExifMap[ii].m_wszDescription;
+						break;
+					}
+				}
+				pItem.SetValue(pField, szName, szDescr);
+				arrItems.Add(pItem);
+			}
+			return arrItems;
+		}
+
+		/// <summary>
+		/// Sets an Exif field by name, adding it (and the Exif marker) if missing; Text is for text fields.
+		/// </summary>
+		public void ModifyExif(string Name, double Value, string Text)
+		{
+			new ExifManager(this).ModifyExifField(Name, Value, Text);
+		}
 	}
 }

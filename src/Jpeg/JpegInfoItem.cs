@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using System.Runtime.InteropServices;
+using PdfTiffField = Evneno.Jpeg.ExifManager.ExifField;
 
 namespace Evneno.Jpeg
 {

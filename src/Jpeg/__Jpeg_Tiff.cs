@@ -43,6 +43,25 @@ namespace Evneno.Jpeg
         TIFF_TAG_EXIF_INTEROP_IDF = 0xA005,
     }
 
+    /// <summary>
+    /// TIFF field types, by their codes in an IFD entry.
+    /// </summary>
+    enum TiffFieldType
+    {
+        TIFF_BYTE = 1,
+        TIFF_ASCII = 2,
+        TIFF_SHORT = 3,
+        TIFF_LONG = 4,
+        TIFF_RATIONAL = 5,
+        TIFF_SBYTE = 6,
+        TIFF_UNDEFINED = 7,
+        TIFF_SSHORT = 8,
+        TIFF_SLONG = 9,
+        TIFF_SRATIONAL = 10,
+        TIFF_FLOAT = 11,
+        TIFF_DOUBLE = 12,
+    }
+
     enum TiffCompressions
     {
         TIFF_COMPRESSION_NONE = 1,
