@@ -34,5 +34,14 @@ namespace Evneno.Jpeg
 		{
 			get{ return m_pBrush; }
 		}
+
+		//#######################################################################
+		/// <summary>
+		/// Draws Image as the texture of the surface that this image's UV describes.
+		/// </summary>
+		public void DrawUV(JpegImage Image)
+		{
+			m_pJpegImage.m_pUV.Render(Image.m_pImage, m_pJpegImage.m_pImage);
+		}
 	}
 }

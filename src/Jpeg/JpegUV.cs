@@ -538,6 +538,170 @@ namespace Evneno.Jpeg
 				}
 			}
 		}
+
+		/// <summary>
+		/// Draws pSrc as the texture of the surface onto pDst. The projected coordinates (+-1 at the
+		/// edge of the view) are scaled by half the smaller side of pDst about its centre, y pointing
+		/// down the canvas, then moved by ShiftX and ShiftY pixels. Tiles are drawn in the order
+		/// Compute leaves them, far to near, so nearer tiles cover farther ones.
+		/// </summary>
+		internal void Render( CImage pSrc, CImage pDst )
+		{
+			Compute( pSrc.Width, pSrc.Height );
+
+			double fScale = Math.Min( pDst.Width, pDst.Height ) / 2.0;
+			double fCenterX = pDst.Width / 2.0 + m_fShiftX, fCenterY = pDst.Height / 2.0 + m_fShiftY;
+
+			var ctx = new Context3D();
+			ctx.m_pSrc = pSrc.m_data;
+			ctx.m_nSrcWidth = pSrc.Width;
+			ctx.m_nSrcHeight = pSrc.Height;
+			ctx.m_nSrcComponents = pSrc.m_nComponentCount;
+			ctx.m_pAlphaSrc = pSrc.m_pAlpha != null ? pSrc.m_pAlpha.m_data : null;
+			ctx.m_fScaleX = m_fScaleX;
+			ctx.m_fScaleY = m_fScaleY;
+			ctx.m_fBrightnessMin = m_nBrightnessMin;
+			ctx.m_fBrightnessMax = m_nBrightnessMax;
+			ctx.m_bShading = m_bShading;
+			// Intensities exist only when shading is on.
+			ctx.m_bDisplayShading = m_bShading && m_bDisplayShading;
+
+			foreach( Tile3D tile in m_arrTiles )
+			{
+				// A tile faces away when its normal points away from the camera.
+				if( m_bHideBackFacingTiles && tile.m_vNormal * ( m_pCamera.m_vPos - tile.m_vCenter ) < 0 )
+					continue;
+
+				ctx.x1 = fCenterX + tile.x1 * fScale;
+				ctx.y1 = fCenterY - tile.y1 * fScale;
+				ctx.x2 = fCenterX + tile.x2 * fScale;
+				ctx.y2 = fCenterY - tile.y2 * fScale;
+				ctx.x3 = fCenterX + tile.x3 * fScale;
+				ctx.y3 = fCenterY - tile.y3 * fScale;
+				ctx.X1 = tile.X1;
+				ctx.Y1 = tile.Y1;
+				ctx.X2 = tile.X2;
+				ctx.Y2 = tile.Y2;
+				ctx.X3 = tile.X3;
+				ctx.Y3 = tile.Y3;
+				if( !ctx.ComputeCTM() )
+					continue;
+
+				if( m_bShading )
+				{
+					var vView = m_pCamera.m_vPos - tile.m_vCenter;
+					vView.Normalize();
+					ctx.m_fShadingIntensity = ( ComputeIntensity( tile.m_vNorm1, vView ) +
+						ComputeIntensity( tile.m_vNorm2, vView ) + ComputeIntensity( tile.m_vNorm3, vView ) ) / 3;
+				}
+
+				if( m_bDisplayImage || ctx.m_bDisplayShading )
+					RenderTile( ctx, pDst );
+
+				if( m_bDisplayWireframe )
+				{
+					DrawWireframeLine( pDst, ctx.x1, ctx.y1, ctx.x2, ctx.y2 );
+					DrawWireframeLine( pDst, ctx.x2, ctx.y2, ctx.x3, ctx.y3 );
+					DrawWireframeLine( pDst, ctx.x3, ctx.y3, ctx.x1, ctx.y1 );
+				}
+			}
+		}
+
+		/// <summary>
+		/// Phong intensity, ambient + diffuse * max(0, N.L) + specular * max(0, R.V)^alpha, kept
+		/// within 0..1. The light vector is the direction the light travels (the default (-1, 0, 0)
+		/// shines along the default camera's lens), so L, towards the light, is its opposite.
+		/// </summary>
+		internal double ComputeIntensity( Vector3D vNormal, Vector3D vView )
+		{
+			var vL = new Vector3D( -m_fLightX, -m_fLightY, -m_fLightZ );
+			double fNL = vNormal * vL;
+			Vector3D vR = vNormal * ( 2 * fNL ) - vL;
+			double fIntensity = m_fAmbientLight + m_fDiffuseLight * Math.Max( 0, fNL ) +
+				m_fSpecularLight * Math.Pow( Math.Max( 0, vR * vView ), m_fSpecularAlpha );
+			return Math.Max( 0, Math.Min( 1, fIntensity ) );
+		}
+
+		/// <summary>
+		/// Fills the canvas pixels of ctx's x/y triangle: the shading as a gray level, then the
+		/// texture sampled through ctx over it, faded by the edge alpha.
+		/// </summary>
+		internal void RenderTile( Context3D ctx, CImage pDst )
+		{
+			int nMinX = Math.Max( 0, (int)Math.Floor( Math.Min( ctx.x1, Math.Min( ctx.x2, ctx.x3 ) ) ) );
+			int nMaxX = Math.Min( pDst.Width - 1, (int)Math.Ceiling( Math.Max( ctx.x1, Math.Max( ctx.x2, ctx.x3 ) ) ) );
+			int nMinY = Math.Max( 0, (int)Math.Floor( Math.Min( ctx.y1, Math.Min( ctx.y2, ctx.y3 ) ) ) );
+			int nMaxY = Math.Min( pDst.Height - 1, (int)Math.Ceiling( Math.Max( ctx.y1, Math.Max( ctx.y2, ctx.y3 ) ) ) );
+			double fArea = ( ctx.x2 - ctx.x1 ) * ( ctx.y3 - ctx.y1 ) - ( ctx.y2 - ctx.y1 ) * ( ctx.x3 - ctx.x1 );
+			double X = 0, Y = 0;
+
+			for( int y = nMinY; y <= nMaxY; y++ )
+			{
+				for( int x = nMinX; x <= nMaxX; x++ )
+				{
+					// Barycentric weights; a small tolerance keeps shared edges free of gaps.
+					double w1 = ( ( ctx.x3 - ctx.x2 ) * ( y - ctx.y2 ) - ( ctx.y3 - ctx.y2 ) * ( x - ctx.x2 ) ) / fArea;
+					double w2 = ( ( ctx.x1 - ctx.x3 ) * ( y - ctx.y3 ) - ( ctx.y1 - ctx.y3 ) * ( x - ctx.x3 ) ) / fArea;
+					double w3 = ( ( ctx.x2 - ctx.x1 ) * ( y - ctx.y1 ) - ( ctx.y2 - ctx.y1 ) * ( x - ctx.x1 ) ) / fArea;
+					if( w1 < -1e-9 || w2 < -1e-9 || w3 < -1e-9 )
+						continue;
+
+					int nPos = ( y * pDst.Width + x ) * pDst.m_nComponentCount;
+					byte r = pDst.m_data[nPos], g = pDst.m_data[nPos + 1], b = pDst.m_data[nPos + 2];
+					if( ctx.m_bDisplayShading )
+						r = g = b = (byte)( 255 * ctx.m_fShadingIntensity );
+
+					if( m_bDisplayImage )
+					{
+						ctx.Convert( x, y, ref X, ref Y );
+						byte pr = r, pg = g, pb = b;
+						ctx.GetPixel( X, Y, ref pr, ref pg, ref pb );
+						// A scaled texture repeats (GetPixel wraps it), so it has no edge to fade.
+						double fAlpha = 1;
+						if( ctx.m_fScaleX == 1 && ctx.m_fScaleY == 1 )
+							ctx.GetEdgeAlpha( X, Y, ref fAlpha );
+						r = (byte)( r * ( 1 - fAlpha ) + pr * fAlpha );
+						g = (byte)( g * ( 1 - fAlpha ) + pg * fAlpha );
+						b = (byte)( b * ( 1 - fAlpha ) + pb * fAlpha );
+					}
+					pDst.m_data[nPos] = r;
+					pDst.m_data[nPos + 1] = g;
+					pDst.m_data[nPos + 2] = b;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Paints the canvas pixels within half WireframeThickness (at least half a pixel) of the
+		/// segment in WireframeColor (0x00RRGGBB).
+		/// </summary>
+		internal void DrawWireframeLine( CImage pDst, double xa, double ya, double xb, double yb )
+		{
+			double fRadius = Math.Max( 1, m_fWireframeThickness ) / 2;
+			int nMinX = Math.Max( 0, (int)Math.Floor( Math.Min( xa, xb ) - fRadius ) );
+			int nMaxX = Math.Min( pDst.Width - 1, (int)Math.Ceiling( Math.Max( xa, xb ) + fRadius ) );
+			int nMinY = Math.Max( 0, (int)Math.Floor( Math.Min( ya, yb ) - fRadius ) );
+			int nMaxY = Math.Min( pDst.Height - 1, (int)Math.Ceiling( Math.Max( ya, yb ) + fRadius ) );
+			double dx = xb - xa, dy = yb - ya, fLen2 = dx * dx + dy * dy;
+
+			for( int y = nMinY; y <= nMaxY; y++ )
+			{
+				for( int x = nMinX; x <= nMaxX; x++ )
+				{
+					// Distance to the nearest point of the segment.
+					double t = fLen2 > 0 ? Math.Max( 0, Math.Min( 1, ( ( x - xa ) * dx + ( y - ya ) * dy ) / fLen2 ) ) : 0;
+					double ex = xa + t * dx - x, ey = ya + t * dy - y;
+					if( ex * ex + ey * ey > fRadius * fRadius )
+						continue;
+
+					int nPos = ( y * pDst.Width + x ) * pDst.m_nComponentCount;
+					pDst.m_data[nPos] = (byte)( m_WireframeColor >> 16 );
+					pDst.m_data[nPos + 1] = (byte)( m_WireframeColor >> 8 );
+					pDst.m_data[nPos + 2] = (byte)m_WireframeColor;
+				}
+			}
+		}
+
 		internal double    m_fCameraX;                 // double  X camera position
 		/// <summary>
 		/// X camera position
