@@ -41,5 +41,14 @@ namespace Evneno.Jpeg
 		{
 			get{ return m_pFont; }
 		}
+
+		//#######################################################################
+		/// <summary>
+		/// Draws Image as the texture of the surface that this image's UV describes.
+		/// </summary>
+		public void DrawUV(JpegImage Image)
+		{
+			m_pJpegImage.m_pUV.Render(Image.m_pImage, m_pJpegImage.m_pImage);
+		}
 	}
 }
