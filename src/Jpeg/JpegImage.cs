@@ -92,7 +92,12 @@ namespace Evneno.Jpeg
 		{
 			using (FileStream stream = File.Create(Path))
 			{
-				SaveJpeg(stream);
+				if (Format == JpegImageFormat.Png)
+					SavePng(stream);
+				else if (Format == JpegImageFormat.Bmp)
+					SaveBmp(stream);
+				else
+					SaveJpeg(stream);
 			}
 		}
 
@@ -120,6 +125,115 @@ namespace Evneno.Jpeg
 				jpegOut.jpeg_write_scanlines(row, 1);
 			}
 			jpegOut.jpeg_finish_compress();
+		}
+
+		/// <summary>
+		/// 8 bits a sample: grey, grey and alpha, RGB or RGBA, the alpha from m_pAlpha.
+		/// </summary>
+		internal void SavePng(Stream stream)
+		{
+			int nComps = m_pImage.m_nComponentCount;
+			CImage pAlpha = m_pImage.m_pAlpha;
+			int nOutComps = nComps + (pAlpha != null ? 1 : 0);
+			byte[] arrColorType = { 0, 0, 4, 2, 6 };
+
+			// Rows with filter type 0 (none)
+			byte[] arrRaw = new byte[m_pImage.Height * (1 + m_pImage.Width * nOutComps)];
+			int nPos = 0;
+			for (int n = 0; n < m_pImage.Width * m_pImage.Height; n++)
+			{
+				if (n % m_pImage.Width == 0)
+					arrRaw[nPos++] = 0;
+				Array.Copy(m_pImage.m_data, n * nComps, arrRaw, nPos, nComps);
+				nPos += nComps;
+				if (pAlpha != null)
+					arrRaw[nPos++] = pAlpha.m_data[n];
+			}
+
+			// zlib: header, deflate data, Adler-32 of the raw bytes
+			MemoryStream pZlib = new MemoryStream();
+			pZlib.WriteByte(0x78);
+			pZlib.WriteByte(0x9C);
+			using (System.IO.Compression.DeflateStream pDeflate = new System.IO.Compression.DeflateStream(pZlib, System.IO.Compression.CompressionMode.Compress, true))
+				pDeflate.Write(arrRaw, 0, arrRaw.Length);
+			uint nA = 1, nB = 0;
+			foreach (byte b in arrRaw)
+			{
+				nA = (nA + b) % 65521;
+				nB = (nB + nA) % 65521;
+			}
+			pZlib.Write(BigEndian((nB << 16) | nA), 0, 4);
+
+			PdfStream pHeader = new PdfStream();
+			pHeader.Append(BigEndian((uint)m_pImage.Width));
+			pHeader.Append(BigEndian((uint)m_pImage.Height));
+			pHeader.Append(new byte[] { 8, arrColorType[nOutComps], 0, 0, 0 });
+
+			PdfStream pPng = new PdfStream();
+			pPng.Append(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+			PdfPngCrc pCrc = new PdfPngCrc();
+			AppendPngChunk(pPng, pCrc, "IHDR", pHeader.ToBytes());
+			AppendPngChunk(pPng, pCrc, "IDAT", pZlib.ToArray());
+			AppendPngChunk(pPng, pCrc, "IEND", new byte[0]);
+			stream.Write(pPng.ToBytes(), 0, pPng.Length);
+		}
+
+		/// <summary>
+		/// Length, type, data and the CRC of type and data.
+		/// </summary>
+		internal static void AppendPngChunk(PdfStream pPng, PdfPngCrc pCrc, string szType, byte[] arrData)
+		{
+			pPng.Append(BigEndian((uint)arrData.Length));
+			pPng.Append(szType);
+			pPng.Append(arrData);
+			pPng.Append(BigEndian(pCrc.Calculate(pPng, 4 + arrData.Length)));
+		}
+
+		internal static byte[] BigEndian(uint nValue)
+		{
+			return new byte[] { (byte)(nValue >> 24), (byte)(nValue >> 16), (byte)(nValue >> 8), (byte)nValue };
+		}
+
+		/// <summary>
+		/// 24 bits a pixel, rows bottom-up padded to 4 bytes; grey is written as equal B, G and R.
+		/// </summary>
+		internal void SaveBmp(Stream stream)
+		{
+			int nComps = m_pImage.m_nComponentCount;
+			int nRowSize = (m_pImage.Width * 3 + 3) & ~3;
+			int nImageSize = nRowSize * m_pImage.Height;
+
+			BinaryWriter pWriter = new BinaryWriter(stream);
+			pWriter.Write((byte)'B');
+			pWriter.Write((byte)'M');
+			pWriter.Write(54 + nImageSize);
+			pWriter.Write(0);
+			pWriter.Write(54);
+			pWriter.Write(40);
+			pWriter.Write(m_pImage.Width);
+			pWriter.Write(m_pImage.Height);
+			pWriter.Write((short)1);
+			pWriter.Write((short)24);
+			pWriter.Write(0);
+			pWriter.Write(nImageSize);
+			pWriter.Write(2835);
+			pWriter.Write(2835);
+			pWriter.Write(0);
+			pWriter.Write(0);
+
+			byte[] arrRow = new byte[nRowSize];
+			for (int y = m_pImage.Height - 1; y >= 0; y--)
+			{
+				for (int x = 0; x < m_pImage.Width; x++)
+				{
+					int nPixel = (y * m_pImage.Width + x) * nComps;
+					arrRow[3 * x] = m_pImage.m_data[nPixel + (nComps == 1 ? 0 : 2)];
+					arrRow[3 * x + 1] = m_pImage.m_data[nPixel + (nComps == 1 ? 0 : 1)];
+					arrRow[3 * x + 2] = m_pImage.m_data[nPixel];
+				}
+				pWriter.Write(arrRow);
+			}
+			pWriter.Flush();
 		}
 
 		//#######################################################################
