@@ -1,8 +1,6 @@
 namespace Evneno.PDF
 {
   using System ;
-  using Evneno.PDF.Tools;
-  using Evneno.PDF.Ports;
 
 /*************************************************************************/
 /*                                                                       */

@@ -1,7 +1,5 @@
 namespace Evneno.PDF
 {
-  using Evneno.PDF.Tools;
-  using Evneno.PDF.Ports;
 
 /*************************************************************************/
 /*                                                                       */

@@ -36,13 +36,13 @@ namespace Evneno.PDF
 			error = T1_New_Parser(parser, face.stream, face.memory, psaux);
 			if (error == 0)
 			{
-				error = parse_dict(face, loader, parser.base_dict, parser.base_len);
+				error = parse_dict(face, loader, parser.base_dict, (long)parser.base_len);
 				if (error == 0)
 				{
 					error = T1_Get_Private_Dict(parser, psaux);
 					if (error == 0)
 					{
-						error = parse_dict(face, loader, new RavenColorPtr(parser.private_dict), parser.private_len);
+						error = parse_dict(face, loader, new RavenColorPtr(parser.private_dict), (long)parser.private_len);
 						if (error == 0)
 						{
 							priv.num_blue_values &= 0xFE;

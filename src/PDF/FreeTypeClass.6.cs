@@ -1,6 +1,6 @@
 namespace Evneno.PDF
 {
-	internal class FreeTypeClass
+	internal partial class FreeTypeClass
 	{
 		internal class TBand
 		{
