@@ -1,2 +1,3 @@
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
+using System;
