@@ -3,54 +3,37 @@ using System;
 namespace Evneno
 {
     /// <summary>
-    /// A cursor into a byte array, as a C byte pointer walks a buffer. The indexer counts from the
-    /// offset and may be negative. Serves both Evneno.Jpeg and Evneno.PDF.
+    /// A RavenPtr over bytes, as a C byte pointer walks a buffer, with the byte-string helpers; the
+    /// indexer may be negative. Serves both Evneno.Jpeg and Evneno.PDF.
     /// </summary>
-    internal class RavenColorPtr
+    internal class RavenColorPtr : RavenPtr<byte>
     {
-        internal byte[] buffer;
-        internal int offset;
-
         internal RavenColorPtr()
         {
         }
 
-        internal RavenColorPtr(byte[] data) : this(data, 0)
+        internal RavenColorPtr(byte[] data) : base(data, 0)
         {
         }
 
-        internal RavenColorPtr(byte[] data, int nOffset)
-        {
-            buffer = data;
-            offset = nOffset;
-        }
-
-        internal RavenColorPtr(byte[] data, ulong nOffset) : this(data, (int)nOffset)
+        internal RavenColorPtr(byte[] data, int nOffset) : base(data, nOffset)
         {
         }
 
-        internal RavenColorPtr(RavenColorPtr p) : this(p.buffer, p.offset)
+        internal RavenColorPtr(byte[] data, ulong nOffset) : base(data, (int)nOffset)
         {
         }
 
-        internal RavenColorPtr(RavenColorPtr p, int nOffset) : this(p.buffer, p.offset + nOffset)
+        internal RavenColorPtr(RavenColorPtr p) : base(p.buffer, p.offset)
         {
         }
 
-        internal RavenColorPtr(RavenColorPtr p, ulong nOffset) : this(p.buffer, p.offset + (int)nOffset)
+        internal RavenColorPtr(RavenColorPtr p, int nOffset) : base(p, nOffset)
         {
         }
 
-        internal byte ptr
+        internal RavenColorPtr(RavenColorPtr p, ulong nOffset) : base(p, (int)nOffset)
         {
-            get { return buffer[offset]; }
-            set { buffer[offset] = value; }
-        }
-
-        internal byte this[int index]
-        {
-            get { return buffer[offset + index]; }
-            set { buffer[offset + index] = value; }
         }
 
         internal void Inc(int n)
