@@ -37,15 +37,10 @@ namespace Evneno.Jpeg
 		/// </summary>
 		public JpegImage OpenImage(string Path)
 		{
-			using (FileStream stream = File.OpenRead(Path))
-			{
-				byte[] arrSignature = new byte[4];
-				int nRead = stream.Read(arrSignature, 0, 4);
-				stream.Position = 0;
-				if (nRead == 4 && arrSignature[0] == 'G' && arrSignature[1] == 'I' && arrSignature[2] == 'F' && arrSignature[3] == '8')
-					return OpenGif(File.ReadAllBytes(Path));
-				return OpenJpeg(stream);
-			}
+			byte[] arrData = File.ReadAllBytes(Path);
+			if (arrData.Length >= 4 && arrData[0] == 'G' && arrData[1] == 'I' && arrData[2] == 'F' && arrData[3] == '8')
+				return OpenGif(arrData);
+			return OpenJpeg(new MemoryStream(arrData));
 		}
 
 		/// <summary>
