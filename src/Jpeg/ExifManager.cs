@@ -95,7 +95,8 @@ namespace Evneno.Jpeg
 			// values in the structure are updated from the current EXIF marker.
 			// As modifications inside the EXIF marker are done by InjectValue() and
 			// directly to the PdfStream (m_pExifMarker), it is necessary to reset the
-			// pointers to stay in synch with the binary EXIF block inside the PdfStream.
+			// pointers (and the field list) to stay in synch with the binary EXIF block inside the PdfStream.
+			ClearFields();
 			m_nPtr = 0;
 			m_nOffset	= 0;
 			m_nExifOffset		= 0;
@@ -351,7 +352,13 @@ namespace Evneno.Jpeg
 					uint nOffsetOrValue = ReadLong();
 					
 					// Adjust the pointers to the values - if any 
-					if ((long)nCount * PdfTiff.sizeOfType[(int)nType] > 4 && nOffsetOrValue >= nThreshold) {
+					if ((int)nType < PdfTiff.sizeOfType.Length && (long)nCount * PdfTiff.sizeOfType[(int)nType] > 4 && nOffsetOrValue >= nThreshold) {
+						nOffsetOrValue += 12;
+						InjectValueSwap(m_nPtr - 4, BitConverter.GetBytes(nOffsetOrValue), 4);
+					}
+
+					// Adjust a single thumbnail or strip offset, whose value points into the block
+					if ((nTag == (TiffTags)513 || nTag == TiffTags.TIFF_TAG_STRIPOFFSETS) && nType == TiffFieldType.TIFF_LONG && nCount == 1 && nOffsetOrValue >= nThreshold) {
 						nOffsetOrValue += 12;
 						InjectValueSwap(m_nPtr - 4, BitConverter.GetBytes(nOffsetOrValue), 4);
 					}

@@ -83,7 +83,7 @@ namespace Evneno.Jpeg
 					{
 						// The byte is boxed as int, so callers see the same type as for SHORT and
 						// LONG.
-						m_varValue = (int) pField.m_objStream[0];
+						m_varValue = (int)(sbyte) pField.m_objStream[0];
 					}
 
 					break;

@@ -81,6 +81,47 @@ namespace Evneno.Jpeg.Tests
             Assert.Equal("Evneno", items["Make"].Value);
         }
 
+        // A JPEG whose Exif block is "Exif\0\0" and the big-endian TIFF data given in hex.
+        static JpegImage OpenWithExif(string tiff)
+        {
+            byte[] exif = new byte[6 + tiff.Length / 2];
+            System.Text.Encoding.ASCII.GetBytes("Exif").CopyTo(exif, 0);
+            for (int i = 0; i < tiff.Length / 2; i++)
+                exif[6 + i] = Convert.ToByte(tiff.Substring(2 * i, 2), 16);
+            return new JpegManager().OpenImage(JpegFiles.Write(1, 1, BitMiracle.LibJpeg.Classic.J_COLOR_SPACE.JCS_GRAYSCALE, 1, new byte[1], exif));
+        }
+
+        [Fact]
+        public void ExistingFieldIsWrittenAfterItsReferenceIsAdded()
+        {
+            // IFD0 points to a GPS IFD at 26 that holds GPSAltitude 100/1 at 44, and no GPSAltitudeRef.
+            JpegImage image = OpenWithExif("4D4D002A00000008" + "0001" + "88250004000000010000001A" + "00000000"
+                + "0001" + "00060005000000010000002C" + "00000000" + "0000006400000001");
+            image.ModifyExif("GPSAltitude", -10, null);
+
+            var items = Read(image);
+            Assert.Equal(10f, items["GPSAltitude"].Value);
+            Assert.Equal(1, Convert.ToInt32(items["GPSAltitudeRef"].Value));
+        }
+
+        [Fact]
+        public void ThumbnailOffsetFollowsTheDataWhenAFieldIsAdded()
+        {
+            // IFD0 holds Orientation and links to IFD1 at 26, whose JPEGInterchangeFormat is 56.
+            JpegImage image = OpenWithExif("4D4D002A00000008" + "0001" + "011200030000000100010000" + "0000001A"
+                + "0002" + "020100040000000100000038" + "020200040000000100000004" + "00000000" + "FFD8FFD9");
+            image.ModifyExif("Make", 0, "Evneno");
+
+            string path = Path.GetTempFileName();
+            image.Save(path, JpegImageFormat.Jpeg);
+            byte[] block = JpegFiles.ReadApp1(path)[0];
+            int thumbnail = 6 + (int)Read(image)["JPEGInterchangeFormat"].Value;
+            byte[] found = new byte[4];
+            Array.Copy(block, thumbnail, found, 0, 4);
+            Assert.Equal(new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 }, found);
+            Assert.Equal("Evneno", Read(image)["Make"].Value);
+        }
+
         [Fact]
         public void NegativeSignedRationalReadsBackNegative()
         {
