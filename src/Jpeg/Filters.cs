@@ -34,7 +34,7 @@ namespace Evneno.Jpeg
 			}
 
 			int OpSize = m_nKernelSize / 2;
-			int[] Buf = new int[5];
+			long[] Buf = new long[5];
 			int buffPos = 0;
 
 			for (int y = 0; y < m_nHeight; ++y)
@@ -66,7 +66,7 @@ namespace Evneno.Jpeg
 						// Dividing by the sum of the kernel weights that fell inside the image
 						// renormalises at the borders, where part of the kernel is skipped; a
 						// kernel summing to zero or less writes 0 for every component.
-						pData[buffPos++] = (byte)(SumCoef > 0 ? CFilter.Truncate(Buf[k] / SumCoef) : 0);
+						pData[buffPos++] = (byte)(SumCoef > 0 ? CFilter.Truncate((int)(Buf[k] / SumCoef)) : 0);
 					}
 				}
 			}
@@ -117,15 +117,15 @@ namespace Evneno.Jpeg
 					F[i][j] = Function2D(x, y);
 			// F[0][0] is a corner of the kernel and the smallest Gaussian value, so dividing by it
 			// makes every weight at least 1, e.g. 1 at the corners, growing toward the centre.
-			double fMin = F[0][0];
+			// Where the corner underflows to 0, the smallest double stands in for it.
+			double fMin = Math.Max(F[0][0], double.Epsilon);
 			for (i = 0; i < m_nKernelSize; ++i)
 				for (j = 0; j < m_nKernelSize; ++j)
 				{
 					// convert float arrays into integer by scaling and rounding
 					double fValue = F[i][j] / fMin;
-					// Capping at 65535 keeps the weights, and the sums of pixel times weight in
-					// the base convolution, within int range when sigma is small relative to the
-					// kernel size.
+					// Capping at 65535 keeps the weights within int range when sigma is small
+					// relative to the kernel size; the base convolution sums them in a long.
 					if (fValue > 65535)
 						fValue = 65535;
 					m_arrKernel[i][j] = (int)fValue;
@@ -227,12 +227,13 @@ namespace Evneno.Jpeg
 				m_bstrError = "Array size must be a square number in the range [9, 441], such as 9, 25, 49, 81, etc.";
 				return false;
 			}
-			int k = 0;
+			System.Collections.IEnumerator values = arr.GetEnumerator();
 			for (int i = 0; i < size; i++ )
 				for (int j = 0; j < size; ++j)
 				{
 					// Elements are read in row-major order, one row of the kernel after another.
-					object var = arr.GetValue(k++);
+					values.MoveNext();
+					object var = values.Current;
 					try
 					{
 						int v = Convert.ToInt32(var);

@@ -53,6 +53,16 @@ namespace Evneno.Jpeg.Tests
             Assert.Equal(0, image[0, 0][0]);
         }
 
+        [Theory]
+        [InlineData(13, 0.5, 7)]   // nearly every weight at the cap: the sums pass int range
+        [InlineData(7, 0.1, 3)]    // the corner weight underflows to 0, so the black corner pixel has none
+        public void GaussianKeepsWhiteWhereOnlyWeightlessPixelsAreBlack(int size, double sigma, int black)
+        {
+            JpegImage image = Flat(15, 0xFFFFFF, 7 + black, 7 + black, 0);
+            image.ApplyFilter(4, sigma, size);
+            Assert.Equal(new byte[] { 255, 255, 255 }, image[7, 7]);
+        }
+
         [Fact]
         public void SharpenUsesTheFourNeighbourKernelForDegreeZero()
         {
@@ -72,6 +82,15 @@ namespace Evneno.Jpeg.Tests
             Assert.Equal(0, image[1, 1][0]);
             // The only weight falls outside the image, so the sum is 0 and so is the pixel.
             Assert.Equal(0, image[2, 1][0]);
+        }
+
+        [Fact]
+        public void KernelMayBeATwoDimensionalArray()
+        {
+            JpegImage image = Flat(3, 0, 1, 1, 90);
+            image.ApplyFilter(6, 0, new int[,] { { 0, 0, 0 }, { 0, 0, 1 }, { 0, 0, 0 } });
+            Assert.Equal(90, image[0, 1][0]);
+            Assert.Equal(0, image[1, 1][0]);
         }
 
         [Fact]
