@@ -134,7 +134,7 @@ using System.Collections.Generic;
                 	break;
                 
                 case OP_MODULO:
-                    if (m_arrStack[m_nStackPtr-1] == 0.0)
+                    if ((int)m_arrStack[m_nStackPtr-1] == 0)
                         return LogEvaluationError("Division by zero during modulo operation.", cmd);
 
                 	// Both operands are truncated to int before the remainder, so 7.9 % 2.5 gives
@@ -210,7 +210,7 @@ using System.Collections.Generic;
             double intervals = 200;
             double h = (to - from) / intervals;
 
-            while (from < to) {
+            while (count < intervals) {
                 if (!Evaluate(from + h, 0.0, out y1) ||
                     !Evaluate(from, 0.0, out y2))
                     return false;

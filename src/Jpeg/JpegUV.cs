@@ -235,7 +235,7 @@ namespace Evneno.Jpeg
 			AuxException.Check( m_nUStep > 0, "UStep must be a positive number.", JpegErrors._ERROR_INVALIDPARAM );
 			AuxException.Check( m_nVStep > 0, "VStep must be a positive number.", JpegErrors._ERROR_INVALIDPARAM );
 			// 250 * 250 = 62500 grid cells at most, which is 125000 tiles.
-			AuxException.Check( ( m_nUStep * m_nVStep ) <= MAX_STEP * MAX_STEP, "UStep * VStep must not exceed 62500.", JpegErrors._ERROR_INVALIDPARAM );
+			AuxException.Check( ( (long)m_nUStep * m_nVStep ) <= MAX_STEP * MAX_STEP, "UStep * VStep must not exceed 62500.", JpegErrors._ERROR_INVALIDPARAM );
 
 			// Vertex arrays are (UStep + 1) x (VStep + 1), because both ends of each parameter
 			// range are sampled.
@@ -710,7 +710,7 @@ namespace Evneno.Jpeg
 		{
 			get
 			{
-				return m_fCameraX;
+				return m_pCamera.m_vPos.m_x;
 			}
 			set
 			{
@@ -728,7 +728,7 @@ namespace Evneno.Jpeg
 		{
 			get
 			{
-				return m_fCameraY;
+				return m_pCamera.m_vPos.m_y;
 			}
 			set
 			{
@@ -744,7 +744,7 @@ namespace Evneno.Jpeg
 		{
 			get
 			{
-				return m_fCameraZ;
+				return m_pCamera.m_vPos.m_z;
 			}
 			set
 			{

@@ -170,10 +170,10 @@ namespace Evneno.Jpeg
 		internal void Rotate(int Degree)
 		{
 			double Theta = Degree * 3.1415925f / 180;
-			double cos = Math.Sin(Theta);
+			double cos = Math.Cos(Theta);
 			double sin = Math.Sin(Theta);
-			double x = m_x * sin - m_y * cos;
-			double y = m_x * cos + m_y * sin;
+			double x = m_x * cos - m_y * sin;
+			double y = m_x * sin + m_y * cos;
 			m_x = x; m_y = y;
 		}
 

@@ -59,6 +59,7 @@ namespace Evneno.Jpeg.Tests
         [Theory]
         [InlineData("u+", "A name, number or expression expected.")]
         [InlineData("sqrt(u)", "Square root of a negative number.")]
+        [InlineData("u % 0.5", "Division by zero during modulo operation.")]
         [InlineData("10", "a portion of it is behind the camera")]
         public void BadModelsGiveTheirMessages(string xfunc, string message)
         {
