@@ -1335,8 +1335,8 @@ namespace Evneno.Jpeg
             }
             else
             {
-                InLuminanceMin = 0.5 - 0.5 * dblContrast;
-                InLuminanceMax = 0.5 + 0.5 * dblContrast;
+                InLuminanceMin = 0.5 - 0.5 / dblContrast;
+                InLuminanceMax = 0.5 + 0.5 / dblContrast;
             }
 
             double lum_slope = 0;

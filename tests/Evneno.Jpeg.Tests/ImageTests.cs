@@ -191,6 +191,15 @@ namespace Evneno.Jpeg.Tests
         }
 
         [Fact]
+        public void SepiaContrastBelowOneMovesTowardGrey()
+        {
+            JpegImage image = manager.CreateImage(1, 1, 0x404040);
+            image.Sepia(0, 0.5);
+            // Luminance 63/255 maps to 0.25 + 0.5 * 63/255 = 0.37.
+            Assert.Equal(new byte[] { 95, 95, 95 }, image[0, 0]);
+        }
+
+        [Fact]
         public void ReplaceColorWritesTheNewColour()
         {
             JpegImage image = MakeImage();
