@@ -259,9 +259,9 @@ namespace Evneno.PDF
                     password = Convert.ToInt32(value);
                     break;
                 case "BlueScale":
-                    // BlueScale is kept as an integer, so a typical value below one becomes zero
-                    // after conversion.
-                    blue_scale = Convert.ToInt32(value);
+                    // BlueScale is kept in 16.16 fixed point scaled by 1000, so 0.039625 becomes
+                    // 2596864.
+                    blue_scale = (long)Math.Round(Convert.ToDouble(value) * 1000 * 0x10000);
                     break;
                 case "BlueShift":
                     blue_shift = Convert.ToInt32(value);
@@ -306,7 +306,7 @@ namespace Evneno.PDF
                     num_snap_heights++;
                     break;
                 case "ExpansionFactor":
-                    expansion_factor = Convert.ToInt32(value);
+                    expansion_factor = (long)Math.Round(Convert.ToDouble(value) * 0x10000);
                     break;
                 case "ForceBold":
                     force_bold = Convert.ToBoolean(value);

@@ -149,7 +149,7 @@ namespace Evneno.PDF
 								{
 									type1.encoding.char_index[j] = 0;
 									type1.encoding.char_name[j] = ".notdef";
-									string n_ = System.Text.Encoding.UTF8.GetString(loader.encoding_table.elements[j].ToBytes());
+									string n_ = System.Text.Encoding.UTF8.GetString(loader.encoding_table.elements[j].ToBytes()).Split('\0')[0];
 									if (n_ != null)
 									{
 										for (n = 0; n < type1.num_glyphs; n++)
@@ -238,6 +238,8 @@ namespace Evneno.PDF
 						blend.design_map[m].num_points = 0;
 					}
 				}
+
+				face.blend = null;
 			}
 		}
 
@@ -584,6 +586,11 @@ namespace Evneno.PDF
 				size = T1_ToInt(parser);
 				T1_Skip_PS_Token(parser);                // `RD' or similar
 				bbase = new RavenColorPtr(parser.cursor, 1);
+				if (size < 0 || size >= limit - bbase.offset)
+				{
+					parser.error = FreeTypeConstants.FT_Err_Invalid_File_Format;
+					return false;
+				}
 				parser.cursor.Inc((int)size + 1);        // read `size' bytes
 
 				return parser.error != 0 ? false : true;
@@ -647,7 +654,7 @@ namespace Evneno.PDF
 				temp[2] = FT_DivFix(temp[2], energy);
 				temp[4] = FT_DivFix(temp[4], energy);
 				temp[5] = FT_DivFix(temp[5], energy);
-				temp[3] = 0x10000L;
+				temp[3] = temp[3] < 0 ? -0x10000L : 0x10000L;
 			}
 
 			matrix.xx = temp[0];
@@ -798,6 +805,7 @@ namespace Evneno.PDF
 									parser.error = error;
 									return;
 								}
+								char_table.elements[charcode][len] = 0;
 							}
 							count++;
 						}
@@ -1372,6 +1380,10 @@ namespace Evneno.PDF
 			{
 				blend = new PS_Blend();
 				blend.num_default_design_vector = 0;
+				for (int nn = 0; nn < PSPrivate.T1_MAX_MM_AXIS; nn++)
+				{
+					blend.design_map[nn] = new PS_DesignMap();
+				}
 				face.blend = blend;
 			}
 
@@ -1384,9 +1396,12 @@ namespace Evneno.PDF
 					// we allocate the fields `font_infos[0]', `privates[0]', and
 					// `bboxes[0]' also, which are used for temporary storage in
 					// `t1_load_keyword'
-					blend.font_infos[1] = new PS_FontInfo();
-					blend.privates[1] = new PS_Private();
-					blend.bboxes[1] = new FT_BBox();
+					for (uint nn = 1; nn <= num_designs; nn++)
+					{
+						blend.font_infos[nn] = new PS_FontInfo();
+						blend.privates[nn] = new PS_Private();
+						blend.bboxes[nn] = new FT_BBox();
+					}
 
 
 					// allocate blend-specific data in the /FontInfo, /Private,

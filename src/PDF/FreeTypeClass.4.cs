@@ -630,7 +630,7 @@ namespace Evneno.PDF
 			ulong size = 0;
 			
 			// first, we check whether we have a pfb font
-			if (FT_Stream_Seek(stream, 0) != 0)
+			if ((error = FT_Stream_Seek(stream, 0)) != 0)
 				return error;
 			
 			error = read_pfb_tag(stream, ref tag, ref size);
@@ -639,13 +639,13 @@ namespace Evneno.PDF
 			
 			// For a non-PFB stream the position goes back to 0 so the header text is matched from
 			// the first byte.
-			if (tag != 0x8001 && FT_Stream_Seek(stream, 0) != 0)
+			if (tag != 0x8001 && (error = FT_Stream_Seek(stream, 0)) != 0)
 			{
 				goto Exit;
 			}
 			
 			// then, we compare the header
-			if (FT_Stream_EnterFrame(stream, (ulong) header_length) != 0)
+			if ((error = FT_Stream_EnterFrame(stream, (ulong) header_length)) != 0)
 				goto Exit;
 			
 			error = 0;
@@ -693,7 +693,7 @@ namespace Evneno.PDF
 			
 			// now, read the first 6 bytes to determine what type of font
 			// we're handling here
-			if (FT_Stream_Seek(stream, 0) != 0)
+			if ((error = FT_Stream_Seek(stream, 0)) != 0)
 				goto Exit;
 			
 			error = read_pfb_tag(stream, ref tag, ref size);
@@ -703,7 +703,7 @@ namespace Evneno.PDF
 			if (tag != 0x8001)
 			{
 				// we're in a flat file here
-				if (FT_Stream_Seek(stream, 0) != 0)
+				if ((error = FT_Stream_Seek(stream, 0)) != 0)
 					goto Exit;
 				
 				size = stream.size;
@@ -730,7 +730,7 @@ namespace Evneno.PDF
 				
 				// In memory the data is addressed directly, so the stream position is just moved
 				// past it.
-				if (FT_Stream_Skip(stream, size) != 0)
+				if ((error = FT_Stream_Skip(stream, size)) != 0)
 					goto Exit;
 			}
 			else
@@ -739,7 +739,7 @@ namespace Evneno.PDF
 				// the font into memory
 				parser.base_dict = new RavenColorPtr();
 				parser.base_dict.buffer = new byte[size];
-				if (parser.base_dict.buffer == null || FT_Stream_Read(stream, parser.base_dict.buffer, size) != 0)
+				if (parser.base_dict.buffer == null || (error = FT_Stream_Read(stream, parser.base_dict.buffer, size)) != 0)
 					goto Exit;
 				
 				parser.base_len = size;
@@ -835,7 +835,7 @@ namespace Evneno.PDF
 					
 					parser.private_len += size;
 					
-					if (FT_Stream_Skip(stream, size) != 0)
+					if ((error = FT_Stream_Skip(stream, size)) != 0)
 						goto Fail;
 				}
 				
@@ -871,7 +871,7 @@ namespace Evneno.PDF
 					}
 					
 					byte[] buf = new byte[size];
-					if (FT_Stream_Read(stream, buf, size) != 0)
+					if ((error = FT_Stream_Read(stream, buf, size)) != 0)
 						goto Fail;
 
 					System.Array.Copy(buf, 0, parser.private_dict.buffer, (int)parser.private_len, (int)size);
@@ -987,7 +987,7 @@ namespace Evneno.PDF
 				}
 				
 				// test number of hexadecimal digits
-				if (ft_isxdigit(cur[0]) && ft_isxdigit(cur[1]) && ft_isxdigit(cur[2]) && ft_isxdigit(cur[3]))
+				if (cur.offset + 3 < parser.limit.offset && ft_isxdigit(cur[0]) && ft_isxdigit(cur[1]) && ft_isxdigit(cur[2]) && ft_isxdigit(cur[3]))
 				{
 					// hexadecimal data, needs conversion to binary
 					long out_ = 0;

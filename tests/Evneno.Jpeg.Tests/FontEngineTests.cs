@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Text;
 using Evneno.PDF;
 using Xunit;
 
@@ -38,6 +40,74 @@ namespace Evneno.Jpeg.Tests
             Assert.Equal(0x8000L, FreeTypeClass.FT_DivFix(1, 2));
             Assert.Equal(-0x5555L, FreeTypeClass.FT_DivFix(-1, 3));
             Assert.Equal(0x7FFFFFFFL, FreeTypeClass.FT_DivFix(5, 0));
+        }
+
+        [Fact]
+        public void BlueScaleIsKeptInFixedPointTimesAThousand()
+        {
+            PS_Private priv = new PS_Private();
+            priv.SetField("BlueScale", 0.039625, 0);
+            Assert.Equal(2596864L, priv.blue_scale);
+        }
+
+        [Fact]
+        public void MultipleMasterBlendHasDictionariesForEveryDesignAndIsReleased()
+        {
+            T1_Face face = new T1_Face();
+            MethodInfo allocate = typeof(FreeTypeClass).GetMethod("t1_allocate_blend", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.Equal(0, (int)allocate.Invoke(null, new object[] { face, 3u, 2u }));
+            PS_Blend blend = face.blend;
+            for (int n = 1; n <= 3; n++)
+            {
+                Assert.NotNull(blend.font_infos[n]);
+                Assert.NotNull(blend.privates[n]);
+                Assert.NotNull(blend.bboxes[n]);
+            }
+            Assert.NotSame(blend.privates[2], blend.privates[3]);
+
+            FreeTypeClass.T1_Done_Blend(face);
+            Assert.Null(face.blend);
+        }
+
+        [Theory]
+        [InlineData("3 RD abc ND", true)]
+        [InlineData("99 RD abc ND", false)]
+        public void BinaryDataMustFitBeforeTheLimit(string text, bool fits)
+        {
+            T1_Parser parser = new T1_Parser();
+            parser.cursor = new RavenColorPtr(Encoding.ASCII.GetBytes(text));
+            parser.limit = new RavenColorPtr(parser.cursor, text.Length);
+            PS_Parser_Funcs_void_parser skipToken = p =>
+            {
+                while (p.cursor.offset < p.limit.offset && p.cursor.ptr == ' ') p.cursor++;
+                while (p.cursor.offset < p.limit.offset && p.cursor.ptr != ' ') p.cursor++;
+            };
+            PS_Parser_Funcs_long_parser toInt = p =>
+            {
+                int start = p.cursor.offset;
+                skipToken(p);
+                return long.Parse(text.Substring(start, p.cursor.offset - start));
+            };
+            parser.funcs = new PS_Parser_Funcs(null, null, p => { }, skipToken, toInt, null, null, null, null, null, null, null, null);
+
+            object[] args = { parser, 0L, null };
+            MethodInfo read = typeof(FreeTypeClass).GetMethod("read_binary_data", BindingFlags.NonPublic | BindingFlags.Static);
+            Assert.Equal(fits, (bool)read.Invoke(null, args));
+            Assert.Equal(fits ? 0 : 3, parser.error);
+            Assert.True(parser.cursor.offset <= text.Length);
+        }
+
+        [Fact]
+        public void Type1HeaderCheckFailsOnAStreamShorterThanTheHeader()
+        {
+            Assert.Equal(0, FreeTypeClass.check_type1_format(MemoryStream("%!PS-AdobeFont-1.0: Test"), "%!PS-AdobeFont", 14));
+            Assert.Equal(2, FreeTypeClass.check_type1_format(MemoryStream("%!FontType1-1.0: Test"), "%!PS-AdobeFont", 14));
+            Assert.NotEqual(0, FreeTypeClass.check_type1_format(MemoryStream("%!PS-Adobe"), "%!PS-AdobeFont", 14));
+        }
+
+        private static FT_Stream MemoryStream(string text)
+        {
+            return new FT_Stream { bbase = Encoding.ASCII.GetBytes(text), size = (ulong)text.Length };
         }
     }
 }
