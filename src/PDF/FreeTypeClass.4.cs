@@ -1108,7 +1108,7 @@ namespace Evneno.PDF
 							error = clazz.validate(cmap, valid);
 							// A subtable that fails validation is skipped and the remaining
 							// subtables are still processed.
-							if (valid.error != 0)
+							if (error != 0 || valid.error != 0)
 								break;
 
 							FT_CMap cmap_ = null;

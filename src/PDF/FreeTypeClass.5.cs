@@ -5,13 +5,13 @@ namespace Evneno.PDF
     {
         internal static UInt64 TTAG_EBLC;
         internal static UInt64 TTAG_bloc;
-        internal static int find_sbit_range(UInt32 glyph_index, TT_SBit_Strike strike, TT_SBit_Range arange, ref UInt64 aglyph_offset)
+        internal static int find_sbit_range(UInt32 glyph_index, TT_SBit_Strike strike, ref TT_SBit_Range arange, ref UInt64 aglyph_offset)
         {
             if (((glyph_index >= strike.start_glyph) && (glyph_index <= strike.end_glyph)))
             {
                 RavenPtr<TT_SBit_Range> range = new RavenPtr<TT_SBit_Range>(strike.sbit_ranges);
                 RavenPtr<TT_SBit_Range> limit = new RavenPtr<TT_SBit_Range>(range, strike.num_ranges);
-                if ((range != null))
+                if ((range.buffer != null))
                 {
                     for (; (range.offset < limit.offset); range++)
                     {
@@ -51,7 +51,11 @@ namespace Evneno.PDF
                                             break;
                                         }
                                     }
-                                    break;
+                                    if ((nn < range.ptr.num_glyphs))
+                                    {
+                                        break;
+                                    }
+                                    goto default;
                                 }
                                 default:
                                 {
@@ -104,7 +108,7 @@ namespace Evneno.PDF
                 UInt64 table_pos;
                 Int64 version;
                 table_pos = stream.pos;
-                if ((FT_Stream_EnterFrame(stream, 8u) == 0))
+                if (((error = FT_Stream_EnterFrame(stream, 8u)) == 0))
                 {
                     version = FT_GET_LONG(stream);
                     count = FT_GET_ULONG(stream);
@@ -126,7 +130,7 @@ namespace Evneno.PDF
                         face.num_sbit_strikes = count;
                         RavenPtr<TT_SBit_Strike> strike = new RavenPtr<TT_SBit_Strike>(face.sbit_strikes, 0);
                         UInt64 limit = count;
-                        if ((FT_Stream_EnterFrame(stream, (48u * count)) == 0))
+                        if (((error = FT_Stream_EnterFrame(stream, (48u * count))) == 0))
                         {
                             while ((limit > 0u))
                             {
@@ -179,7 +183,7 @@ namespace Evneno.PDF
                                     RavenPtr<TT_SBit_Range> range;
                                     ulong j;
                                     j = ((UInt64)(strike1.ptr.num_ranges));
-                                    if (((FT_Stream_Seek(stream, (table_pos + strike1.ptr.ranges_offset)) != 0) || (FT_Stream_EnterFrame(stream, ((UInt64)(strike1.ptr.num_ranges)) * 8u) != 0)))
+                                    if ((((error = FT_Stream_Seek(stream, (table_pos + strike1.ptr.ranges_offset))) != 0) || ((error = FT_Stream_EnterFrame(stream, ((UInt64)(strike1.ptr.num_ranges)) * 8u)) != 0)))
                                     {
                                         break;
                                     }
@@ -205,7 +209,7 @@ namespace Evneno.PDF
                                     range = new RavenPtr<TT_SBit_Range>(strike1.ptr.sbit_ranges, 0);
                                     while ((j > 0u))
                                     {
-                                        if (((FT_Stream_Seek(stream, range.ptr.table_offset) != 0) || (FT_Stream_EnterFrame(stream, 8u) != 0)))
+                                        if ((((error = FT_Stream_Seek(stream, range.ptr.table_offset)) != 0) || ((error = FT_Stream_EnterFrame(stream, 8u)) != 0)))
                                         {
                                             return error;
                                         }

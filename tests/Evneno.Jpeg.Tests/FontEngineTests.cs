@@ -109,5 +109,50 @@ namespace Evneno.Jpeg.Tests
         {
             return new FT_Stream { bbase = Encoding.ASCII.GetBytes(text), size = (ulong)text.Length };
         }
+
+        [Fact]
+        public void CmapSubtableThatFailsValidationIsNotRegistered()
+        {
+            // Two format 0 subtables: 3/1 at 20 with its full 262 bytes, 1/0 at 282 claiming 6.
+            byte[] cmap = new byte[288];
+            cmap[3] = 2;
+            cmap[5] = 3; cmap[7] = 1; cmap[11] = 20;
+            cmap[13] = 1; cmap[18] = 1; cmap[19] = 26;
+            cmap[22] = 1; cmap[23] = 6;
+            cmap[285] = 6;
+            TT_Face face = new TT_Face { cmap_table = new RavenColorPtr(cmap), cmap_size = (ulong)cmap.Length };
+            face.max_profile.numGlyphs = 1;
+
+            TT_CMap_Class[] saved = FreeTypeClass.tt_cmap_classes;
+            FreeTypeClass.tt_cmap_classes = new[] { new TT_CMap_Class(FreeTypeClass.tt_cmap_creator, null, null, null, null, null, null, null, null, null, 0, FreeTypeClass.tt_cmap0_validate, null), null };
+            try
+            {
+                Assert.Equal(0, FreeTypeClass.tt_face_build_cmaps(face));
+            }
+            finally
+            {
+                FreeTypeClass.tt_cmap_classes = saved;
+            }
+            Assert.Equal(1, face.num_charmaps);
+            Assert.Equal(3, face.charmaps[0].platform_id);
+        }
+
+        [Fact]
+        public void SbitRangeLookupHandsBackTheRangeAndFailsForAnAbsentGlyph()
+        {
+            // Format 5: glyphs 10 and 12 have images, 11 lies in the span but has none.
+            TT_SBit_Range range = new TT_SBit_Range { first_glyph = 10, last_glyph = 12, index_format = 5, num_glyphs = 2, glyph_codes = new ushort[] { 10, 12 }, image_offset = 100, image_size = 8 };
+            TT_SBit_Strike strike = new TT_SBit_Strike { start_glyph = 10, end_glyph = 12, num_ranges = 1, sbit_ranges = new[] { range } };
+            TT_SBit_Range found = null;
+            ulong offset = 0;
+
+            Assert.Equal(0, FreeTypeClass.find_sbit_range(12, strike, ref found, ref offset));
+            Assert.Same(range, found);
+            Assert.Equal(108UL, offset);
+
+            Assert.Equal(6, FreeTypeClass.find_sbit_range(11, strike, ref found, ref offset));
+            Assert.Null(found);
+            Assert.Equal(0UL, offset);
+        }
     }
 }
