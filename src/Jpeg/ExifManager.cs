@@ -351,14 +351,11 @@ namespace Evneno.Jpeg
 					uint nCount = ReadLong();
 					uint nOffsetOrValue = ReadLong();
 					
-					// Adjust the pointers to the values - if any 
-					if ((int)nType < PdfTiff.sizeOfType.Length && (long)nCount * PdfTiff.sizeOfType[(int)nType] > 4 && nOffsetOrValue >= nThreshold) {
-						nOffsetOrValue += 12;
-						InjectValueSwap(m_nPtr - 4, BitConverter.GetBytes(nOffsetOrValue), 4);
-					}
-
-					// Adjust a single thumbnail or strip offset, whose value points into the block
-					if ((nTag == (TiffTags)513 || nTag == TiffTags.TIFF_TAG_STRIPOFFSETS) && nType == TiffFieldType.TIFF_LONG && nCount == 1 && nOffsetOrValue >= nThreshold) {
+					// Adjust the pointers to the values - if any - and a single thumbnail or strip
+					// offset, whose value points into the block
+					if ((((int)nType < PdfTiff.sizeOfType.Length && (long)nCount * PdfTiff.sizeOfType[(int)nType] > 4) ||
+						((nTag == (TiffTags)513 || nTag == TiffTags.TIFF_TAG_STRIPOFFSETS) && nType == TiffFieldType.TIFF_LONG && nCount == 1))
+						&& nOffsetOrValue >= nThreshold) {
 						nOffsetOrValue += 12;
 						InjectValueSwap(m_nPtr - 4, BitConverter.GetBytes(nOffsetOrValue), 4);
 					}
