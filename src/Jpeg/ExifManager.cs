@@ -208,7 +208,7 @@ namespace Evneno.Jpeg
 					// We store the pointer of the count field to be able to overwrite it later.
 					field.m_nCountOffset = (uint)(m_nPtr - 4);
 					
-					if ((int)field.m_nType < 1 || (int)field.m_nType > 12) {
+					if (field.m_nType < TiffFieldType.TIFF_BYTE || field.m_nType > TiffFieldType.TIFF_DOUBLE) {
 						m_arrFields.RemoveAt(m_arrFields.Count - 1);
 						// This is sometimes too broad an assumption, but it usually leads to the
 						// desired results.
@@ -283,7 +283,7 @@ namespace Evneno.Jpeg
 		internal bool Lookup(TiffTags nTag, ref uint pRes) {
 			ExifField pField = LookupField(nTag);
 			if (pField == null || pField.m_arrLongs.Count == 0) return false;
-			pRes = ((ExifField)pField).m_arrLongs[0];
+			pRes = pField.m_arrLongs[0];
 			return true;
 		}
 
@@ -292,21 +292,6 @@ namespace Evneno.Jpeg
 				if (curr.m_nTag == nTag) 
 					return curr;
 			return null;
-		}
-
-		internal void TraverseAndAdjustOffsets(int nThreshold) {
-			
-			m_nPtr = m_nMainIFDOffset;
-			TraverseDirectory(nThreshold);
-		
-			if (m_nExifOffset != 0) {
-				m_nPtr = m_nExifOffset;
-				TraverseDirectory(nThreshold);
-			}
-			if (m_nGPSOffset != 0) {
-				m_nPtr = m_nGPSOffset;
-				TraverseDirectory(nThreshold);
-			}
 		}
 
 		internal TiffTags LookupFieldName(string Name) {
@@ -320,7 +305,7 @@ namespace Evneno.Jpeg
 		// This function adjusts the offsets to the Raw data in the EXIF block
 		// when the EXIF block size is expanded when additional EXIF fields are added.
 		// nThreshold represents the start of the EXIF block where modification occured
-		internal void raverseAndAdjustOffsets(int nThreshold) {
+		internal void TraverseAndAdjustOffsets(int nThreshold) {
 			
 			m_nPtr = m_nMainIFDOffset;
 			TraverseDirectory(nThreshold);
@@ -552,7 +537,7 @@ namespace Evneno.Jpeg
 				break;
 			case 37510:	// maker note
 				nType = TiffFieldType.TIFF_UNDEFINED;
-				nCount = 8 + (int)(pText.Length - 1)*2 ;
+				nCount = 8 + (pText.Length - 1)*2 ;
 				break;
 			case 27:
 			case 28:
@@ -657,7 +642,7 @@ namespace Evneno.Jpeg
 					Throw("A text value must be specified for this field.");
 			
 			// GPS version ID
-			if ((int)nTag == 0) {
+			if (nTag == TiffTags.TIFF_TAG_GPS_VERSION_ID) {
 				if (TextValue == null || TextValue.Length != 4)
 					Throw("A 4-character text value must be specified for this field.");
 				nSize = 4;
@@ -689,12 +674,12 @@ namespace Evneno.Jpeg
 						pText.Append(Encoding.Unicode.GetBytes(TextValue));
 					}
 
-					int nNewCount = (int)pText.Length;
+					int nNewCount = pText.Length;
 													
 					InjectValueSwap((int)pField.m_nCountOffset, BitConverter.GetBytes(nNewCount) , 4);
 
 					if (nNewCount <= 4) {
-						InjectValue((int)pField.m_nCountOffset + 4, pText.ToBytes(), (int)nNewCount);
+						InjectValue((int)pField.m_nCountOffset + 4, pText.ToBytes(), nNewCount);
 					} else {
 						if (nNewCount > pField.m_nCount) {
 							// If the new text is longer than the old text,
@@ -729,7 +714,7 @@ namespace Evneno.Jpeg
 			case TiffFieldType.TIFF_RATIONAL:	int nNumerator, nDenominator;		
 													int nOffset = (int)pField.m_nValueOffset;
 													for (int ii = 0; ii < nSize; ++ ii) {
-														RealToFraction((double)fArrayLong[ii], 0.00001, out nNumerator, out nDenominator);
+														RealToFraction(fArrayLong[ii], 0.00001, out nNumerator, out nDenominator);
 														InjectValueSwap(nOffset,  BitConverter.GetBytes(nNumerator) , 4);
 														InjectValueSwap(nOffset + 4,  BitConverter.GetBytes(nDenominator) , 4);
 														nOffset += 8;
@@ -738,7 +723,7 @@ namespace Evneno.Jpeg
 			case TiffFieldType.TIFF_SRATIONAL:	int nNumeratorSR, nDenominatorSR;
 													int nOffsetSR = (int)pField.m_nValueOffset;
 													for (int ii = 0; ii < nSize; ++ ii) {
-														RealToFraction((double)fArrayLong[ii], 0.00001, out nNumeratorSR, out nDenominatorSR);
+														RealToFraction(fArrayLong[ii], 0.00001, out nNumeratorSR, out nDenominatorSR);
 														InjectValueSwap(nOffsetSR,  BitConverter.GetBytes(nNumeratorSR) , 4);
 														InjectValueSwap(nOffsetSR + 4,  BitConverter.GetBytes(nDenominatorSR) , 4);
 														nOffsetSR += 8;
@@ -790,24 +775,24 @@ namespace Evneno.Jpeg
 				nTag == TiffTags.TIFF_TAG_GPS_DESTLATITUDE || 
 				nTag == TiffTags.TIFF_TAG_GPS_LONGITUDE || 
 				nTag == TiffTags.TIFF_TAG_GPS_DESTLONGITUDE) {
-					bool North = newValue < 0.0f;
+					bool bSouthOrWest = newValue < 0.0f;
 					newValue = Math.Abs(newValue);
-					TiffTags son;
+					TiffTags nRefTag;
 					string newtext;
 					if ( nTag == TiffTags.TIFF_TAG_GPS_LATITUDE || 
 					nTag == TiffTags.TIFF_TAG_GPS_DESTLATITUDE) {
-						newtext = North ? "S" : "N";
-						son = (nTag == TiffTags.TIFF_TAG_GPS_LATITUDE ? TiffTags.TIFF_TAG_GPS_LATITUDE_REF : TiffTags.TIFF_TAG_GPS_DESTLATITUDE_REF);
+						newtext = bSouthOrWest ? "S" : "N";
+						nRefTag = (nTag == TiffTags.TIFF_TAG_GPS_LATITUDE ? TiffTags.TIFF_TAG_GPS_LATITUDE_REF : TiffTags.TIFF_TAG_GPS_DESTLATITUDE_REF);
 					} else {
-						newtext = North ? "W" : "E";
-						son = (nTag == TiffTags.TIFF_TAG_GPS_LONGITUDE ? TiffTags.TIFF_TAG_GPS_LONGITUDE_REF : TiffTags.TIFF_TAG_GPS_DESTLONGITUDE_REF);
+						newtext = bSouthOrWest ? "W" : "E";
+						nRefTag = (nTag == TiffTags.TIFF_TAG_GPS_LONGITUDE ? TiffTags.TIFF_TAG_GPS_LONGITUDE_REF : TiffTags.TIFF_TAG_GPS_DESTLONGITUDE_REF);
 					}
-					ReplaceExistingFieldValue(son, 0.0, newtext);
+					ReplaceExistingFieldValue(nRefTag, 0.0, newtext);
 				}
 				if (nTag == TiffTags.TIFF_TAG_GPS_ALTITUDE ) {
 					int nNewAltRef = (newValue < 0.0f) ? 1 : 0;
 					newValue = Math.Abs(newValue);
-					ReplaceExistingFieldValue(TiffTags.TIFF_TAG_GPS_ALTITUDE_REF, (double)nNewAltRef, null);
+					ReplaceExistingFieldValue(TiffTags.TIFF_TAG_GPS_ALTITUDE_REF, nNewAltRef, null);
 				}
 			
 				ReplaceExistingFieldValue(nTag, newValue, Text);
