@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
 using System.Runtime.InteropServices;
-using PdfTiffField = Evneno.Jpeg.ExifManager.ExifField;
 
 namespace Evneno.Jpeg
 {
@@ -48,7 +47,7 @@ namespace Evneno.Jpeg
 		/// <param name="Descr">
 		/// normalised string which describes the TIFF field value
 		/// </param>
-		internal void SetValue(PdfTiffField pField, string Name, string Descr)
+		internal void SetValue(ExifManager.ExifField pField, string Name, string Descr)
 		{
 			m_nTag = (int)pField.m_nTag;
 			string s = "";
@@ -125,7 +124,7 @@ namespace Evneno.Jpeg
 		            if(pField.m_arrSLongs.Count > 0)
 		            {
 
-						m_varValue = (long)pField.m_arrSLongs[0];
+						m_varValue = pField.m_arrSLongs[0];
 
 						break;
 					}
@@ -151,7 +150,7 @@ namespace Evneno.Jpeg
 		}
 
 		//#######################################################################
-		internal void HandleRational(PdfTiffField pField)
+		internal void HandleRational(ExifManager.ExifField pField)
 		{
 			int i;
 
@@ -201,11 +200,11 @@ namespace Evneno.Jpeg
 			string sep = " ";
     		// These tags join their values with ":" instead of a space, e.g. three values 12, 30
     		// and 15 give "12:30:15".
-    		if (m_nTag == 2 ||
-        		m_nTag == 4 ||
-        		m_nTag == 20 ||
-        		m_nTag == 22 ||
-        		m_nTag == 7)
+    		if (m_nTag == (int)TiffTags.TIFF_TAG_GPS_LATITUDE ||
+        		m_nTag == (int)TiffTags.TIFF_TAG_GPS_LONGITUDE ||
+        		m_nTag == (int)TiffTags.TIFF_TAG_GPS_DESTLATITUDE ||
+        		m_nTag == (int)TiffTags.TIFF_TAG_GPS_DESTLONGITUDE ||
+        		m_nTag == (int)TiffTags.TIFF_TAG_GPS_TIMESTAMP)
     			sep = ":";
 
 			s = "";
@@ -229,7 +228,7 @@ namespace Evneno.Jpeg
 			m_varValue = s;
 		}
 		//#######################################################################
-		internal void HandleUndefined(PdfTiffField pField)
+		internal void HandleUndefined(ExifManager.ExifField pField)
 		{
 			string s = "";
 
