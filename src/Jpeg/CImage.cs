@@ -137,8 +137,8 @@ namespace Evneno.Jpeg
             // The ratio of source to destination size maps each output pixel back to the top-left
             // source pixel it covers. With dw or dh equal to 0, the loops do not run and the image
             // becomes empty.
-            ww = (double)swidth / (double)dwidth;
-            hh = (double)sheight / (double)dh;
+            ww = (double)swidth / dwidth;
+            hh = (double)sheight / dh;
 
             for (int newy = 0; newy < dh; newy++)
             {
@@ -233,13 +233,13 @@ namespace Evneno.Jpeg
             for (int newy = 0; newy < dh; newy++)
             {
                 float prev_from_y = from_y;
-                from_y = (float)newy * (float)sheight / dh;
+                from_y = (float)newy * sheight / dh;
                 int y = (int)from_y;
 
                 for (int newx = 0; newx < dw; newx++)
                 {
                     float prev_from_x = from_x;
-                    from_x = (float)newx * (float)swidth / dw;
+                    from_x = (float)newx * swidth / dw;
                     int x = (int)from_x;
 
                     for (int i = 0; i < m_nComponentCount; i++)
@@ -344,8 +344,8 @@ namespace Evneno.Jpeg
 
                     current_pixel_value = Image[cpl * local_x + bpl * local_y + sindex];
 
-                    interpolation = CubicInterpolation((float)(-a + weighted_x)) 
-                                    * CubicInterpolation((float)(-b + weighted_y));
+                    interpolation = CubicInterpolation(-a + weighted_x) 
+                                    * CubicInterpolation(-b + weighted_y);
                     sum = sum + current_pixel_value * interpolation;
                 }
             }
@@ -377,7 +377,7 @@ namespace Evneno.Jpeg
                 for (int newx = 0; newx < dw; newx++)
                 {
                     float prev_from_x = from_x;
-                    from_x = (float)newx * (float)swidth / dw;
+                    from_x = (float)newx * swidth / dw;
                     int x = (int)from_x;
 
                     for (int i = 0; i < m_nComponentCount; i++)
@@ -592,43 +592,43 @@ namespace Evneno.Jpeg
             switch (dwFilter)
             {
                 case JPEG_STOCK_FILTERS.STOCK_FILTER_LANCZOS3:
-                    ppFnFilter = Lanczos3; pdRadius = 3.0;
+                    ppFnFilter = Lanczos3; pdRadius = DEFAULT_LANCZOS3_RADIUS;
                     break;
                 case JPEG_STOCK_FILTERS.STOCK_FILTER_LANCZOS8:
-                    ppFnFilter = Lanczos8; pdRadius = 8.0;
+                    ppFnFilter = Lanczos8; pdRadius = DEFAULT_LANCZOS8_RADIUS;
                     break;
                 case JPEG_STOCK_FILTERS.STOCK_FILTER_HERMITE:
-                    ppFnFilter = Hermite; pdRadius = 1.0;
+                    ppFnFilter = Hermite; pdRadius = DEFAULT_HERMITE_RADIUS;
                     break;
                 case JPEG_STOCK_FILTERS.STOCK_FILTER_BOX:
-                    ppFnFilter = Box; pdRadius = 0.5;
+                    ppFnFilter = Box; pdRadius = DEFAULT_BOX_RADIUS;
                     break;
                 case JPEG_STOCK_FILTERS.STOCK_FILTER_TRIANGLE:
-                    ppFnFilter = Triangle; pdRadius = 1.0;
+                    ppFnFilter = Triangle; pdRadius = DEFAULT_TRIANGLE_RADIUS;
                     break;
                 case JPEG_STOCK_FILTERS.STOCK_FILTER_BELL:
-                    ppFnFilter = Bell; pdRadius = 1.5;
+                    ppFnFilter = Bell; pdRadius = DEFAULT_BELL_RADIUS;
                     break;
                 case JPEG_STOCK_FILTERS.STOCK_FILTER_CUBICSPLINE:
-                    ppFnFilter = CubicSpline; pdRadius = 2.0;
+                    ppFnFilter = CubicSpline; pdRadius = DEFAULT_CUBICSPLINE_RADIUS;
                     break;
                 case JPEG_STOCK_FILTERS.STOCK_FILTER_MITCHELL:
-                    ppFnFilter = Mitchell; pdRadius = 2.0;
+                    ppFnFilter = Mitchell; pdRadius = DEFAULT_MITCHELL_RADIUS;
                     break;
                 case JPEG_STOCK_FILTERS.STOCK_FILTER_COSINE:
-                    ppFnFilter = Cosine; pdRadius = 1.0;
+                    ppFnFilter = Cosine; pdRadius = DEFAULT_COSINE_RADIUS;
                     break;
                 case JPEG_STOCK_FILTERS.STOCK_FILTER_CATMULLROM:
-                    ppFnFilter = CatmullRom; pdRadius = 2.0;
+                    ppFnFilter = CatmullRom; pdRadius = DEFAULT_CATMULLROM_RADIUS;
                     break;
                 case JPEG_STOCK_FILTERS.STOCK_FILTER_QUADRATIC:
-                    ppFnFilter = Quadratic; pdRadius = 1.5;
+                    ppFnFilter = Quadratic; pdRadius = DEFAULT_QUADRATIC_RADIUS;
                     break;
                 case JPEG_STOCK_FILTERS.STOCK_FILTER_QUADRATICBSPLINE:
-                    ppFnFilter = QuadraticBSpline; pdRadius = 1.5;
+                    ppFnFilter = QuadraticBSpline; pdRadius = DEFAULT_QUADRATICBSPLINE_RADIUS;
                     break;
                 case JPEG_STOCK_FILTERS.STOCK_FILTER_CUBICCONVOLUTION:
-                    ppFnFilter = CubicConvolution; pdRadius = 3.0;
+                    ppFnFilter = CubicConvolution; pdRadius = DEFAULT_CUBICCONVOLUTION_RADIUS;
                     break;
                 default:
                     rv = false;
@@ -689,8 +689,8 @@ namespace Evneno.Jpeg
             uint[] tempim;
             int ptr;
 
-            xscale = (double)ow / (double)iw;
-            yscale = (double)oh / (double)ih;
+            xscale = (double)ow / iw;
+            yscale = (double)oh / ih;
 
             kernel = null;
             kkstop = null;
@@ -875,7 +875,7 @@ namespace Evneno.Jpeg
                         // The sum is divided by the total weight so that each row of the kernel
                         // adds up to 1. Negative lobes, as in Lanczos or Catmull-Rom, can push the
                         // result outside 0..255, so it is clamped.
-                        val = (int)(xtot[nComponents - i - 1] / kraddi[y]); ;
+                        val = (int)(xtot[nComponents - i - 1] / kraddi[y]);
                         if (val < 0)
                             val = 0;
                         else if (val > 0xFF)
@@ -1122,9 +1122,6 @@ namespace Evneno.Jpeg
         {
             if (m_data == null)
                 return;
-
-            int nBytesPerPixel = m_nComponentCount;
-            int nWidth = Width;
 
             if (hflip)
             {
@@ -1474,7 +1471,7 @@ namespace Evneno.Jpeg
             if (ksize % 2 == 0)
                 AuxException.Throw("Kernel must be an odd number.", JpegErrors._ERROR_INVALID_ARG);
 
-            int i, j, k, l, istop, jstop, y;
+            int i, j, k, l, istop, jstop, x;
             byte[] out_buff = new byte[Width * m_nComponentCount * Height];
             double[] sum = new double[m_nComponentCount];
 
@@ -1485,7 +1482,7 @@ namespace Evneno.Jpeg
             // independently. The tiling only changes the visiting order.
             for (j = 0; j < Height; j += ksize)
             {
-                int yy, xx;
+                int xx, yy;
                 jstop = Math.Min(Height - j, ksize);
                 for (l = 0; l < Width; l += ksize)
                 {
@@ -1494,35 +1491,33 @@ namespace Evneno.Jpeg
                     {
                         for (k = 0; k < istop; k++)
                         {
-                            // Here y is the column and x is the row, the opposite of the usual
-                            // naming.
-                            y = l + k;
-                            int x = j + i;
+                            x = l + k;
+                            int y = j + i;
                             for (int col = 0; col < m_nComponentCount; col++)
                                 sum[col] = 0.0;
 
                             K = new RavenPtr<double>(kernel);
                             // Interior pixels index directly. Pixels within mid of an edge clamp
                             // row and column to repeat border pixels.
-                            if (y >= mid && y < Width - mid && x >= mid && x < Height - mid)
+                            if (x >= mid && x < Width - mid && y >= mid && y < Height - mid)
                             {
-                                for (xx = -mid; xx <= mid; xx++)
-                                    for (yy = -mid; yy <= mid; yy++)
+                                for (yy = -mid; yy <= mid; yy++)
+                                    for (xx = -mid; xx <= mid; xx++)
                                     {
                                         for (int col = 0; col < m_nComponentCount; col++)
-                                            sum[col] = sum[col] + K.ptr * m_data[Width * m_nComponentCount * (x + xx) + m_nComponentCount * (y + yy) + col];
+                                            sum[col] = sum[col] + K.ptr * m_data[Width * m_nComponentCount * (y + yy) + m_nComponentCount * (x + xx) + col];
                                         K++;
                                     }
                             }
                             else
                             {
-                                for (xx = -mid; xx <= mid; xx++)
-                                    for (yy = -mid; yy <= mid; yy++)
+                                for (yy = -mid; yy <= mid; yy++)
+                                    for (xx = -mid; xx <= mid; xx++)
                                     {
                                         int row, col;
-                                        row = x + xx;
+                                        row = y + yy;
                                         row = row < 0 ? 0 : (row >= Height ? Height - 1 : row);
-                                        col = y + yy;
+                                        col = x + xx;
                                         col = col < 0 ? 0 : (col >= Width ? Width - 1 : col);
                                         for (int m = 0; m < m_nComponentCount; m++)
                                             sum[m] = sum[m] + K.ptr * m_data[Width * m_nComponentCount * row + m_nComponentCount * col + m];
@@ -1530,7 +1525,7 @@ namespace Evneno.Jpeg
                                     }
                             }
                             for (int f = 0; f < m_nComponentCount; f++)
-                                out_buff[Width * m_nComponentCount * x + m_nComponentCount * y + f] = (byte)(sum[f] < 0.0 ? 0.0 :
+                                out_buff[Width * m_nComponentCount * y + m_nComponentCount * x + f] = (byte)(sum[f] < 0.0 ? 0.0 :
                                     sum[f] > 255 ? 255 : sum[f] + 0.5);
 
                         }
