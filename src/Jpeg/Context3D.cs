@@ -138,8 +138,8 @@ namespace Evneno.Jpeg
 			}
 			else
 			{
-				ws = (double)((double)(xpcfi) - xPrime) / ((double)(xpcfi) - (double)(xpfi));
-				wc = (double)((double)(xPrime) - xpfi) / ((double)(xpcfi) - (double)(xpfi));
+				ws = ((double)(xpcfi) - xPrime) / ((double)(xpcfi) - (double)(xpfi));
+				wc = (xPrime - xpfi) / ((double)(xpcfi) - (double)(xpfi));
 			}
 			double hzl, hzr;//Interpolacion horizontal
 			hzl = ((ws) * vall + (wc) * valrf);
@@ -153,8 +153,8 @@ namespace Evneno.Jpeg
 			}
 			else
 			{
-				ws2 = (double)((double)(ypi) - yPrime) / ((double)(ypi) - (double)(ypfi));
-				wc2 = (double)((double)(yPrime) - ypfi) / ((double)(ypi) - (double)(ypfi));
+				ws2 = ((double)(ypi) - yPrime) / ((double)(ypi) - (double)(ypfi));
+				wc2 = (yPrime - ypfi) / ((double)(ypi) - (double)(ypfi));
 			}
 			uint Val2 = (uint)((ws2) * hzl + (wc2) * hzr);
 			Val2 = Math.Min(255, Val2);

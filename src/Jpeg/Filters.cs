@@ -286,7 +286,7 @@ namespace Evneno.Jpeg
 					pData[j++] = (byte)Luminance;
 					// Assumes at least three components, reading the first three of each pixel as
 					// R, G, B.
-					i += (int)nComponentCount;
+					i += nComponentCount;
 				}
 			// change pixel format, change color space
 			m_pJpeg.m_pImage.m_data = pData;
@@ -378,7 +378,7 @@ namespace Evneno.Jpeg
 			// minus m and plus or minus 1 reach its eight neighbours.
 			RavenColorPtr src = new RavenColorPtr(m_pJpeg.m_pImage.m_data, m_nWidth + 1);
 			RavenColorPtr dst = new RavenColorPtr(pData, m_nWidth + 1);
-			int m = (int)m_nWidth;
+			int m = m_nWidth;
 			for (int y = 1; y < m_nHeight - 1; y++)
 			{
 				for (int x = 1; x < m_nWidth - 1; x++)

@@ -109,15 +109,13 @@ internal class PdfGif2 : PdfGif
         int nPassIndex = 0;
         int h, w;
         int nRow = 0;
-        int nHeight_ = nHeight;
-        int nWidth_ = nWidth;
-        for (h = 0; h < nHeight_; h++)
+        for (h = 0; h < nHeight; h++)
         {
             if (bInterlaceFrame)
             {
-                ptrPixels = new RavenColorPtr(pFrame.m_pPixels, nRow*nWidth_);
+                ptrPixels = new RavenColorPtr(pFrame.m_pPixels, nRow*nWidth);
             }
-            for (w = nWidth_; w > 0; w--)
+            for (w = nWidth; w > 0; w--)
             {
                 int nPixelCode = LZWReadByte();
                 ptrPixels.ptr = (byte) nPixelCode;
@@ -127,7 +125,7 @@ internal class PdfGif2 : PdfGif
             if (bInterlaceFrame)
             {
                 nRow += nPass[nPassIndex];
-                while (nRow >= nHeight_)
+                while (nRow >= nHeight)
                 {
                     nPassIndex++;
                     if (nPassIndex > 3)
