@@ -152,11 +152,11 @@ namespace Evneno.Jpeg
 		{
 			// Sized at twice the input length, since reshaping can change the length;
 			// arabic_reshape returns the count to use through length.
-			char [] unshaped = new char[2 * length];
+			char [] shaped = new char[2 * length];
 
 			PdfArabic Arabic = new PdfArabic();
-			Arabic.arabic_reshape(ref length, Text.ToCharArray(), unshaped, level);
-			str = new string(unshaped, 0, length);
+			Arabic.arabic_reshape(ref length, Text.ToCharArray(), shaped, level);
+			str = new string(shaped, 0, length);
 		}
 		else
 			str = Text;

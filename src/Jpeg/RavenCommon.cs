@@ -2,7 +2,7 @@ namespace Evneno.Jpeg
 {
     internal delegate void PipeFunc(RavenPipe pipe);
     internal delegate void RavenBlendFunc(RavenColorPtr src, RavenColorPtr dest, RavenColorPtr blend, RavenColorMode cm);
-    internal delegate bool RavenImageSource(object data, RavenColorPtr pixel, byte[] alhaLine);
+    internal delegate bool RavenImageSource(object data, RavenColorPtr pixel, byte[] alphaLine);
     internal delegate bool RavenImageMaskSource(object data, RavenColorPtr pixel);
 
     enum RavenError
