@@ -9,7 +9,7 @@ using System.Collections.Generic;
     /// repeatedly for given u and v on a fixed-size stack.
     /// </summary>
     internal class AuxFormula {
-        internal const int     FORMULA_MAX_NAMELENTH = 10;
+        internal const int     FORMULA_MAX_NAMELENGTH = 10;
         internal const int     FORMULA_MAX_STACKSIZE = 256;
 
         internal const int  OP_ZERO = 0;
@@ -530,7 +530,7 @@ using System.Collections.Generic;
                 Next();
 
                 // Names must stay under 10 characters; reaching 10 is an error.
-                if (m_szName.Length >= FORMULA_MAX_NAMELENTH)
+                if (m_szName.Length >= FORMULA_MAX_NAMELENGTH)
                     return LogError("Name is too long.");
             }
             return true;
