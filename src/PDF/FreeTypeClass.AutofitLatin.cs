@@ -292,7 +292,7 @@ namespace Evneno.PDF
             /* this face; it generally happens with .pfb fonts... */
             if (error == 0)
             {
-                af_latin_metrics_init_widths(metrics, face, (uint)'o');
+                af_latin_metrics_init_widths(metrics, face, 'o');
                 af_latin_metrics_init_blues(metrics, face);
 
                 af_latin_metrics_check_digits(metrics, face);

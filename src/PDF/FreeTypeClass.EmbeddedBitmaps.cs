@@ -198,8 +198,8 @@ namespace Evneno.PDF
                                     range = new RavenPtr<TT_SBit_Range>(strike1.ptr.sbit_ranges, 0);
                                     while ((j > 0u))
                                     {
-                                        range.ptr.first_glyph = ((UInt16)(FT_GET_USHORT(stream)));
-                                        range.ptr.last_glyph = ((UInt16)(FT_GET_USHORT(stream)));
+                                        range.ptr.first_glyph = FT_GET_USHORT(stream);
+                                        range.ptr.last_glyph = FT_GET_USHORT(stream);
                                         range.ptr.table_offset = (table_pos + strike1.ptr.ranges_offset + FT_GET_ULONG(stream));
                                         j = (j - 1u);
                                         range++;
@@ -213,8 +213,8 @@ namespace Evneno.PDF
                                         {
                                             return error;
                                         }
-                                        range.ptr.index_format = ((UInt16)(FT_GET_USHORT(stream)));
-                                        range.ptr.image_format = ((UInt16)(FT_GET_USHORT(stream)));
+                                        range.ptr.index_format = FT_GET_USHORT(stream);
+                                        range.ptr.image_format = FT_GET_USHORT(stream);
                                         range.ptr.image_offset = (FT_GET_ULONG(stream));
                                         FT_Stream_ExitFrame(stream);
                                         error = Load_SBit_Range(range.ptr, stream);

@@ -118,7 +118,7 @@ namespace Evneno.PDF
                      "smooth",
                      0x10000L,
                      0x20000L,
-                  (object)0,
+                  0,
                      new FT_Module_Constructor(ft_smooth_init),
                      null,
                      null,
@@ -141,7 +141,7 @@ namespace Evneno.PDF
                      "raster1",
                      0x10000L,
                      0x20000L,
-                     (object)0,
+                     0,
                      new FT_Module_Constructor(ft_raster1_init),
                      null,
                      null,
@@ -163,7 +163,7 @@ namespace Evneno.PDF
                       "type1",
                      0x10000L,
                      0x20000L,
-                     (object)0,
+                     0,
                     new FT_Module_Constructor(T1_Driver_Init),//Driver_Init
                     new FT_Module_Destructor(T1_Driver_Done),//Driver Done
                      new FT_Module_Requester(Get_Interface),//t1_get_interface
@@ -349,7 +349,7 @@ namespace Evneno.PDF
 
                   0x20000L,
 
-                  (object)sv_ps_cmaps,
+                  sv_ps_cmaps,
 
                   null,
 
@@ -419,7 +419,7 @@ namespace Evneno.PDF
 
                      0x20000L,
 
-                     (object)0,
+                     0,
 
                      new FT_Module_Constructor(cff_driver_init),
 
@@ -1200,8 +1200,8 @@ namespace Evneno.PDF
             {
                 // The scale is computed so that units_per_EM maps onto the strike's ppem. Outline
                 // metrics then agree with the chosen bitmap strike.
-                metrics.x_scale = FT_DivFix(bsize.x_ppem, (int)face.units_per_EM);//metrics->x_scale = FT_DivFix( bsize->x_ppem, (FT_Long)face->units_per_EM );
-                metrics.y_scale = FT_DivFix(bsize.y_ppem, (int)face.units_per_EM);//metrics->y_scale = FT_DivFix( bsize->y_ppem, (FT_Long)face->units_per_EM );
+                metrics.x_scale = FT_DivFix(bsize.x_ppem, face.units_per_EM);//metrics->x_scale = FT_DivFix( bsize->x_ppem, (FT_Long)face->units_per_EM );
+                metrics.y_scale = FT_DivFix(bsize.y_ppem, face.units_per_EM);//metrics->y_scale = FT_DivFix( bsize->y_ppem, (FT_Long)face->units_per_EM );
 
                 ft_recompute_scaled_metrics(face, metrics);//ft_recompute_scaled_metrics( face, metrics );
             }

@@ -146,7 +146,7 @@ namespace Evneno.PDF
 						error = 3;
 						goto Fail;
 					}
-					blend.axis_names[n] = System.Text.Encoding.UTF8.GetString(token.start.buffer, (int)token.start.offset, (int)len);
+					blend.axis_names[n] = System.Text.Encoding.UTF8.GetString(token.start.buffer, token.start.offset, (int)len);
 				}
 			}
 			Fail:
@@ -713,7 +713,7 @@ namespace Evneno.PDF
 				parser.in_pfb = true;
 				
 				// the segment must fit into the remaining stream data
-				if ((ulong) stream.pos > (ulong) stream.size || size > (ulong) stream.size - (ulong) stream.pos)
+				if (stream.pos > stream.size || size > stream.size - stream.pos)
 				{
 					error = 3;
 					goto Exit;
@@ -827,7 +827,7 @@ namespace Evneno.PDF
 					if (tag != 0x8002)
 						break;
 					
-					if ((ulong) stream.pos > (ulong) stream.size || size > (ulong) stream.size - (ulong) stream.pos)
+					if (stream.pos > stream.size || size > stream.size - stream.pos)
 					{
 						error = 3;
 						goto Fail;
@@ -1002,7 +1002,7 @@ namespace Evneno.PDF
 				else
 				{
 					// binary data
-					System.Array.Copy(cur.ToBytes(), 0, parser.private_dict.buffer, (int)parser.private_dict.offset, (int)size);
+					System.Array.Copy(cur.ToBytes(), 0, parser.private_dict.buffer, parser.private_dict.offset, (int)size);
 				}
 			}
 			
@@ -1086,7 +1086,7 @@ namespace Evneno.PDF
 				// format, are skipped.
 				if (offset != 0 && offset <= face.cmap_size - 2)
 				{
-					RavenColorPtr cmap = new RavenColorPtr(p, (ulong) offset); // pointer into 'cmap' table
+					RavenColorPtr cmap = new RavenColorPtr(p, offset); // pointer into 'cmap' table
 					
 					// read format
 					uint format = FT_PEEK_USHORT(cmap);
@@ -1216,8 +1216,8 @@ namespace Evneno.PDF
 			
 			if (char_code < 65536)
 			{
-				uint char_lo = (uint)(char_code & 0xFF);
-				uint char_hi = (uint)(char_code >> 8);
+				uint char_lo = char_code & 0xFF;
+				uint char_hi = char_code >> 8;
 				
 				RavenColorPtr p = new RavenColorPtr(table, 6); // beginning of the sub-header keys
 				// The sub-header array starts right after the 6-byte header and the 512 bytes of
@@ -1274,7 +1274,7 @@ namespace Evneno.PDF
 				
 				// The subtraction is unsigned, so a low byte below first wraps to a large value
 				// and fails the idx < cnt test.
-				idx = (uint)(idx - first);
+				idx = idx - first;
 				
 				if (idx < cnt && offset != 0)
 				{
@@ -1284,7 +1284,7 @@ namespace Evneno.PDF
 					
 					idx = FT_PEEK_USHORT(subheader);
 					if (idx != 0)
-						gindex = (uint)((long) idx + delta & 0xFFFF);
+						gindex = (uint)(idx + delta & 0xFFFF);
 				}
 			}
 			
@@ -1324,7 +1324,7 @@ namespace Evneno.PDF
 							char_index = 0;
 						}
 						else
-							char_index = (uint)(code - first);
+							char_index = code - first;
 						
 						subheader.Inc((int)offset + (int)char_index * 2);
 						// The code is rebuilt as the high byte of the current 256 block plus the
@@ -1335,7 +1335,7 @@ namespace Evneno.PDF
 							uint offset2 = FT_NEXT_USHORT(subheader);
 							if (offset2 != 0)
 							{
-								gindex = (uint)((long) offset2 + delta & 0xFFFF);
+								gindex = (uint)(offset2 + delta & 0xFFFF);
 								if (gindex != 0)
 								{
 									result = charcode;
@@ -1444,7 +1444,7 @@ namespace Evneno.PDF
 									// A nonzero id is shifted by delta modulo 65536 before the
 									// glyph count check; a zero id means the code is not mapped
 									// and is never shifted.
-									idx = (uint)((long) idx + delta & 0xFFFF);
+									idx = (uint)(idx + delta & 0xFFFF);
 									if (idx >= ((TT_Validator)valid).num_glyphs)
 										return 16;
 								}

@@ -485,7 +485,7 @@ namespace Evneno.PDF
 			switch (field.location)
 			{
 			case T1_FieldLocation.T1_FIELD_LOCATION_FONT_INFO:
-				fsn = (FieldSetterByName)face.type1.font_info;
+				fsn = face.type1.font_info;
 				pura = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				if (blend != null)
@@ -496,13 +496,13 @@ namespace Evneno.PDF
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_FONT_EXTRA:
-				fsn = (FieldSetterByName)face.type1.font_extra;
+				fsn = face.type1.font_extra;
 				pura = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_PRIVATE:
-				fsn = (FieldSetterByName)face.type1.private_dict;
+				fsn = face.type1.private_dict;
 				pura = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				if (blend != null)
@@ -513,7 +513,7 @@ namespace Evneno.PDF
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_BBOX:
-				fsn = (FieldSetterByName)face.type1.font_bbox;
+				fsn = face.type1.font_bbox;
 				pura = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				if (blend != null)
@@ -524,25 +524,25 @@ namespace Evneno.PDF
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_LOADER:
-				fsn = (FieldSetterByName)loader;
+				fsn = loader;
 				pura = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_FACE:
-				fsn = (FieldSetterByName)face;
+				fsn = face;
 				pura = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_BLEND:
-				fsn = (FieldSetterByName)face.blend;
+				fsn = face.blend;
 				pura = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				break;
 
 			default:
-				fsn = (FieldSetterByName)face.type1;
+				fsn = face.type1;
 				pura = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 			break;
@@ -1215,7 +1215,7 @@ namespace Evneno.PDF
 					// notdef_index is zero if /.notdef isn't found
 					// add an entry for /.notdef otherwise
 
-					byte[] notdef_glyph = new byte[] { (byte)139, (byte)247, (byte)225, (byte)13, (byte)14 };
+					byte[] notdef_glyph = new byte[] { 139, 247, 225, 13, 14 };
 
 					string notdef_name = ".notdef";
 

@@ -50,7 +50,7 @@ internal class FT_Outline
     /// </summary>
     internal void Zero ()
     {
-        n_contours = n_points = (short) 0 ;
+        n_contours = n_points = 0 ;
         flags = 0 ;
         points = null ;
         tags = null ;
