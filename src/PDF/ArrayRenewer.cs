@@ -10,15 +10,15 @@ internal class ArrayRenewer<BaseClass>
     /// </summary>
     internal static bool FT_RENEW_ARRAY( ref  BaseClass[] oldArray, uint oldsize, uint newsize )
     {
-        BaseClass[] doubledArray = new BaseClass[ newsize ];
-        for (int i = 0; i < doubledArray.Length; ++i )
+        BaseClass[] newArray = new BaseClass[ newsize ];
+        for (int i = 0; i < newArray.Length; ++i )
         {
             if (oldArray!=null && (i < oldsize))
             {
-                doubledArray[i] = oldArray[i];
+                newArray[i] = oldArray[i];
             }
         }
-        oldArray = doubledArray ;
+        oldArray = newArray ;
         return false;
     }
 
@@ -30,14 +30,14 @@ internal class ArrayRenewer<BaseClass>
     internal static void FT_ARRAY_MOVE
         ( BaseClass[] DestArray, int DestOffset, BaseClass[] SourceArray, int SrcOffset, int Size )
     {
-        BaseClass[] trTran = new BaseClass[Size];
+        BaseClass[] buffer = new BaseClass[Size];
         for ( int i = SrcOffset; i < SrcOffset + Size; ++i )
         {
-            trTran[i - SrcOffset] = SourceArray[i];
+            buffer[i - SrcOffset] = SourceArray[i];
         }
         for ( int i = SrcOffset; i < SrcOffset + Size; ++i )
         {
-            DestArray[i + DestOffset - SrcOffset] = trTran[i - SrcOffset];
+            DestArray[i + DestOffset - SrcOffset] = buffer[i - SrcOffset];
         }
     }
 };

@@ -270,7 +270,7 @@ namespace Evneno.PDF
             uint nn;
             // The list ends with FT_ENCODING_NONE as a sentinel; the loop stops at the first
             // encoding that selects, in this order of preference.
-            FT_Encoding[] stylings =
+            FT_Encoding[] encodings =
             {
                 FT_Encoding.FT_ENCODING_UNICODE,
                 FT_Encoding.FT_ENCODING_APPLE_ROMAN,
@@ -281,9 +281,9 @@ namespace Evneno.PDF
 
             metrics.units_per_em = face.units_per_EM;
 
-            for (nn = 0; stylings[nn] != FT_Encoding.FT_ENCODING_NONE; nn++)
+            for (nn = 0; encodings[nn] != FT_Encoding.FT_ENCODING_NONE; nn++)
             {
-                error = FT_Select_Charmap(face, stylings[nn]);
+                error = FT_Select_Charmap(face, encodings[nn]);
                 if (error == 0)
                     break;
             }

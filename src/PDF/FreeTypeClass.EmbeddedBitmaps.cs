@@ -89,13 +89,13 @@ namespace Evneno.PDF
             UInt64 count;
             UInt64 table_base;
             UInt16 dummy = 0;
-            object[] strike_fields = null;
-            object[] strike_fields1 = null;
-            FT_Frame_Field[] strike_fields2 = new FT_Frame_Field[] {new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_byte, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_end, 0, ref dummy)};
-            object[] bitmap_fields2 = null;
-            FT_Frame_Field[] bitmap_fields = new FT_Frame_Field[] {new FT_Frame_Field(FT_Frame_Op.ft_frame_ulong_be, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_ulong_be, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_ulong_be, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_ulong_be, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_end, 0, ref dummy)};
-            object[] strike_fields3 = null;
-            FT_Frame_Field[] bitmap_fields1 = new FT_Frame_Field[] {new FT_Frame_Field(FT_Frame_Op.ft_frame_ushort_be, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_ushort_be, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_byte, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_byte, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_byte, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_end, 0, ref dummy)};
+            object[] hori_metrics = null;
+            object[] vert_metrics = null;
+            FT_Frame_Field[] line_metrics_fields = new FT_Frame_Field[] {new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_byte, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_end, 0, ref dummy)};
+            object[] strike_start = null;
+            FT_Frame_Field[] strike_start_fields = new FT_Frame_Field[] {new FT_Frame_Field(FT_Frame_Op.ft_frame_ulong_be, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_ulong_be, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_ulong_be, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_ulong_be, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_end, 0, ref dummy)};
+            object[] strike_end = null;
+            FT_Frame_Field[] strike_end_fields = new FT_Frame_Field[] {new FT_Frame_Field(FT_Frame_Op.ft_frame_ushort_be, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_ushort_be, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_byte, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_byte, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_byte, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_schar, 0, ref dummy), new FT_Frame_Field(FT_Frame_Op.ft_frame_end, 0, ref dummy)};
             face.num_sbit_strikes = 0;
             table_base = 0u;
             error = face.goto_table(face, TTAG_EBLC, stream, ref table_base);
@@ -134,43 +134,43 @@ namespace Evneno.PDF
                         {
                             while ((limit > 0u))
                             {
-                                if (((FT_Stream_ReadFields(stream, bitmap_fields, ref bitmap_fields2) != 0) || (FT_Stream_ReadFields(stream, strike_fields2, ref strike_fields) != 0) || (FT_Stream_ReadFields(stream, strike_fields2, ref strike_fields1) != 0) || (FT_Stream_ReadFields(stream, bitmap_fields1, ref strike_fields3) != 0)))
+                                if (((FT_Stream_ReadFields(stream, strike_start_fields, ref strike_start) != 0) || (FT_Stream_ReadFields(stream, line_metrics_fields, ref hori_metrics) != 0) || (FT_Stream_ReadFields(stream, line_metrics_fields, ref vert_metrics) != 0) || (FT_Stream_ReadFields(stream, strike_end_fields, ref strike_end) != 0)))
                                 {
                                     break;
                                 }
-                                strike.ptr.ranges_offset = Convert.ToUInt32(bitmap_fields2[0]);
-                                strike.ptr.num_ranges = Convert.ToInt32(bitmap_fields2[2]);
-                                strike.ptr.color_ref = Convert.ToUInt32(bitmap_fields2[3]);
-                                strike.ptr.hori.ascender = Convert.ToSByte(strike_fields[0]);
-                                strike.ptr.hori.descender = Convert.ToSByte(strike_fields[1]);
-                                strike.ptr.hori.max_width = Convert.ToByte(strike_fields[2]);
-                                strike.ptr.hori.caret_slope_numerator = Convert.ToSByte(strike_fields[3]);
-                                strike.ptr.hori.caret_slope_denominator = Convert.ToSByte(strike_fields[4]);
-                                strike.ptr.hori.caret_offset = Convert.ToSByte(strike_fields[5]);
-                                strike.ptr.hori.min_origin_SB = Convert.ToSByte(strike_fields[6]);
-                                strike.ptr.hori.min_advance_SB = Convert.ToSByte(strike_fields[7]);
-                                strike.ptr.hori.max_before_BL = Convert.ToSByte(strike_fields[8]);
-                                strike.ptr.hori.min_after_BL = Convert.ToSByte(strike_fields[9]);
-                                strike.ptr.hori.pads[0] = Convert.ToSByte(strike_fields[10]);
-                                strike.ptr.hori.pads[1] = Convert.ToSByte(strike_fields[11]);
-                                strike.ptr.vert.ascender = Convert.ToSByte(strike_fields1[0]);
-                                strike.ptr.vert.descender = Convert.ToSByte(strike_fields1[1]);
-                                strike.ptr.vert.max_width = Convert.ToByte(strike_fields1[2]);
-                                strike.ptr.vert.caret_slope_numerator = Convert.ToSByte(strike_fields1[3]);
-                                strike.ptr.vert.caret_slope_denominator = Convert.ToSByte(strike_fields1[4]);
-                                strike.ptr.vert.caret_offset = Convert.ToSByte(strike_fields1[5]);
-                                strike.ptr.vert.min_origin_SB = Convert.ToSByte(strike_fields1[6]);
-                                strike.ptr.vert.min_advance_SB = Convert.ToSByte(strike_fields1[7]);
-                                strike.ptr.vert.max_before_BL = Convert.ToSByte(strike_fields1[8]);
-                                strike.ptr.vert.min_after_BL = Convert.ToSByte(strike_fields1[9]);
-                                strike.ptr.vert.pads[0] = Convert.ToSByte(strike_fields1[10]);
-                                strike.ptr.vert.pads[1] = Convert.ToSByte(strike_fields1[11]);
-                                strike.ptr.start_glyph = Convert.ToUInt16(strike_fields3[0]);
-                                strike.ptr.end_glyph = Convert.ToUInt16(strike_fields3[1]);
-                                strike.ptr.x_ppem = Convert.ToByte(strike_fields3[2]);
-                                strike.ptr.y_ppem = Convert.ToByte(strike_fields3[3]);
-                                strike.ptr.bit_depth = Convert.ToByte(strike_fields3[4]);
-                                strike.ptr.flags = Convert.ToSByte(strike_fields3[5]);
+                                strike.ptr.ranges_offset = Convert.ToUInt32(strike_start[0]);
+                                strike.ptr.num_ranges = Convert.ToInt32(strike_start[2]);
+                                strike.ptr.color_ref = Convert.ToUInt32(strike_start[3]);
+                                strike.ptr.hori.ascender = Convert.ToSByte(hori_metrics[0]);
+                                strike.ptr.hori.descender = Convert.ToSByte(hori_metrics[1]);
+                                strike.ptr.hori.max_width = Convert.ToByte(hori_metrics[2]);
+                                strike.ptr.hori.caret_slope_numerator = Convert.ToSByte(hori_metrics[3]);
+                                strike.ptr.hori.caret_slope_denominator = Convert.ToSByte(hori_metrics[4]);
+                                strike.ptr.hori.caret_offset = Convert.ToSByte(hori_metrics[5]);
+                                strike.ptr.hori.min_origin_SB = Convert.ToSByte(hori_metrics[6]);
+                                strike.ptr.hori.min_advance_SB = Convert.ToSByte(hori_metrics[7]);
+                                strike.ptr.hori.max_before_BL = Convert.ToSByte(hori_metrics[8]);
+                                strike.ptr.hori.min_after_BL = Convert.ToSByte(hori_metrics[9]);
+                                strike.ptr.hori.pads[0] = Convert.ToSByte(hori_metrics[10]);
+                                strike.ptr.hori.pads[1] = Convert.ToSByte(hori_metrics[11]);
+                                strike.ptr.vert.ascender = Convert.ToSByte(vert_metrics[0]);
+                                strike.ptr.vert.descender = Convert.ToSByte(vert_metrics[1]);
+                                strike.ptr.vert.max_width = Convert.ToByte(vert_metrics[2]);
+                                strike.ptr.vert.caret_slope_numerator = Convert.ToSByte(vert_metrics[3]);
+                                strike.ptr.vert.caret_slope_denominator = Convert.ToSByte(vert_metrics[4]);
+                                strike.ptr.vert.caret_offset = Convert.ToSByte(vert_metrics[5]);
+                                strike.ptr.vert.min_origin_SB = Convert.ToSByte(vert_metrics[6]);
+                                strike.ptr.vert.min_advance_SB = Convert.ToSByte(vert_metrics[7]);
+                                strike.ptr.vert.max_before_BL = Convert.ToSByte(vert_metrics[8]);
+                                strike.ptr.vert.min_after_BL = Convert.ToSByte(vert_metrics[9]);
+                                strike.ptr.vert.pads[0] = Convert.ToSByte(vert_metrics[10]);
+                                strike.ptr.vert.pads[1] = Convert.ToSByte(vert_metrics[11]);
+                                strike.ptr.start_glyph = Convert.ToUInt16(strike_end[0]);
+                                strike.ptr.end_glyph = Convert.ToUInt16(strike_end[1]);
+                                strike.ptr.x_ppem = Convert.ToByte(strike_end[2]);
+                                strike.ptr.y_ppem = Convert.ToByte(strike_end[3]);
+                                strike.ptr.bit_depth = Convert.ToByte(strike_end[4]);
+                                strike.ptr.flags = Convert.ToSByte(strike_end[5]);
                                 limit = (limit - 1u);
                                 strike++;
                             }

@@ -149,14 +149,14 @@ namespace Evneno.PDF
 								{
 									type1.encoding.char_index[j] = 0;
 									type1.encoding.char_name[j] = ".notdef";
-									string n_ = System.Text.Encoding.UTF8.GetString(loader.encoding_table.elements[j].ToBytes()).Split('\0')[0];
-									if (n_ != null)
+									string char_name = System.Text.Encoding.UTF8.GetString(loader.encoding_table.elements[j].ToBytes()).Split('\0')[0];
+									if (char_name != null)
 									{
 										for (n = 0; n < type1.num_glyphs; n++)
 										{
 											string glyph_name = type1.glyph_names[n];
 
-											if (String.Compare(n_, glyph_name) == 0)
+											if (String.Compare(char_name, glyph_name) == 0)
 											{
 												type1.encoding.char_index[j] = (ushort)n;
 												type1.encoding.char_name[j] = glyph_name;
@@ -465,7 +465,7 @@ namespace Evneno.PDF
 								T1_Field field)
 		{
 			int error;
-			FieldSetterByName[] pura;
+			FieldSetterByName[] objects;
 			FieldSetterByName fsn;
 			uint num_objects;
 			PS_Blend blend;
@@ -486,64 +486,64 @@ namespace Evneno.PDF
 			{
 			case T1_FieldLocation.T1_FIELD_LOCATION_FONT_INFO:
 				fsn = face.type1.font_info;
-				pura = new FieldSetterByName[] { fsn };
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				if (blend != null)
 				{
-					pura = blend.font_infos;
+					objects = blend.font_infos;
 					num_objects = blend.num_designs;
 				}
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_FONT_EXTRA:
 				fsn = face.type1.font_extra;
-				pura = new FieldSetterByName[] { fsn };
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_PRIVATE:
 				fsn = face.type1.private_dict;
-				pura = new FieldSetterByName[] { fsn };
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				if (blend != null)
 				{
-					pura = blend.privates;
+					objects = blend.privates;
 					num_objects = blend.num_designs;
 				}
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_BBOX:
 				fsn = face.type1.font_bbox;
-				pura = new FieldSetterByName[] { fsn };
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				if (blend != null)
 				{
-					pura = blend.bboxes;
+					objects = blend.bboxes;
 					num_objects = blend.num_designs;
 				}
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_LOADER:
 				fsn = loader;
-				pura = new FieldSetterByName[] { fsn };
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_FACE:
 				fsn = face;
-				pura = new FieldSetterByName[] { fsn };
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_BLEND:
 				fsn = face.blend;
-				pura = new FieldSetterByName[] { fsn };
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				break;
 
 			default:
 				fsn = face.type1;
-				pura = new FieldSetterByName[] { fsn };
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 			break;
 			}
@@ -556,11 +556,11 @@ namespace Evneno.PDF
 			if (field.type == T1_FieldType.T1_FIELD_TYPE_INTEGER_ARRAY ||
 				field.type == T1_FieldType.T1_FIELD_TYPE_FIXED_ARRAY)
 			{
-				error = loader.parser.funcs.load_field_table(loader.parser, field, pura, num_objects, ref arraysize);
+				error = loader.parser.funcs.load_field_table(loader.parser, field, objects, num_objects, ref arraysize);
 			}
 			else
 			{
-				error = loader.parser.funcs.load_field(loader.parser, field, pura, num_objects, ref arraysize);
+				error = loader.parser.funcs.load_field(loader.parser, field, objects, num_objects, ref arraysize);
 			}
 
 			return error;
@@ -637,23 +637,23 @@ namespace Evneno.PDF
 				return;
 			}
 			// check XXyy of matrix to compute `units_per_EM'
-			var energy = Math.Abs(temp[3]);
-			if (energy == 0)
+			var temp_scale = Math.Abs(temp[3]);
+			if (temp_scale == 0)
 			{
 				parser.error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 				return;
 			}
 
-			root.units_per_EM = (ushort)(FT_DivFix(0x3E8L << 16, energy) >> 16);
+			root.units_per_EM = (ushort)(FT_DivFix(0x3E8L << 16, temp_scale) >> 16);
 
 			// we need to scale the values by 1.0/temp[3]
-			if (energy != 0x10000L)
+			if (temp_scale != 0x10000L)
 			{
-				temp[0] = FT_DivFix(temp[0], energy);
-				temp[1] = FT_DivFix(temp[1], energy);
-				temp[2] = FT_DivFix(temp[2], energy);
-				temp[4] = FT_DivFix(temp[4], energy);
-				temp[5] = FT_DivFix(temp[5], energy);
+				temp[0] = FT_DivFix(temp[0], temp_scale);
+				temp[1] = FT_DivFix(temp[1], temp_scale);
+				temp[2] = FT_DivFix(temp[2], temp_scale);
+				temp[4] = FT_DivFix(temp[4], temp_scale);
+				temp[5] = FT_DivFix(temp[5], temp_scale);
 				temp[3] = temp[3] < 0 ? -0x10000L : 0x10000L;
 			}
 
