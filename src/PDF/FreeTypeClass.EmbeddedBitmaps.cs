@@ -18,8 +18,7 @@ namespace Evneno.PDF
                         if (((glyph_index >= range.ptr.first_glyph) && (glyph_index <= range.ptr.last_glyph)))
                         {
                             UInt16 delta = ((UInt16)((glyph_index - range.ptr.first_glyph)));
-                            UInt16 flags = range.ptr.index_format;
-                            switch (flags)
+                            switch (range.ptr.index_format)
                             {
                                 case 1:
                                 case 3:

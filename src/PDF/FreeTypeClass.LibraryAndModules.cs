@@ -774,9 +774,7 @@ namespace Evneno.PDF
         /// </summary>
         internal static void ft_set_current_renderer(FT_Library library)
         {
-            FT_Renderer cur_Render = FT_Lookup_Renderer(library, FT_Glyph_Format.FT_GLYPH_FORMAT_OUTLINE, null);
-
-            library.cur_renderer = cur_Render;//library->cur_renderer = render;
+            library.cur_renderer = FT_Lookup_Renderer(library, FT_Glyph_Format.FT_GLYPH_FORMAT_OUTLINE, null);
         }
 
 
@@ -1040,8 +1038,7 @@ namespace Evneno.PDF
                 {
                     case FT_Size_Request_Type.FT_SIZE_REQUEST_TYPE_NOMINAL:
                         {
-                            ulong h1 = face.units_per_EM; //h = w = face.units_per_EM;
-                            h = w = (long)h1;
+                            h = w = face.units_per_EM;
                             // The nominal, real-dimension, bbox and cell cases only set w and h in
                             // font units. They then jump to the shared scaling code under the MAX
                             // case rather than breaking out of the switch.
