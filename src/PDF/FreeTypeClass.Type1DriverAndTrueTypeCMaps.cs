@@ -20,17 +20,17 @@ namespace Evneno.PDF
 			
 			parser.funcs.to_token_array(parser, axis_tokens, 4u, ref num_axis);
 			
-			// A negative count from the token reader means a syntax error (162); no axes, or more
-			// than 4, is an invalid argument (3).
+			// A negative count from the token reader is an error to ignore; no axes, or more
+			// than 4, is an invalid file format.
 			if (num_axis < 0)
 			{
-				error = 162;
+				error = FreeTypeConstants.FT_Err_Ignore;
 				goto Fail;
 			}
 			
 			if (num_axis == 0 || num_axis > 4)
 			{
-				error = 3;
+				error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 				goto Fail;
 			}
 			
@@ -62,7 +62,7 @@ namespace Evneno.PDF
 					
 					if (num_points <= 0 || num_points > 20)
 					{
-						error = 3;
+						error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 						goto Exit_Loop;
 					}
 					
@@ -114,13 +114,13 @@ namespace Evneno.PDF
 			
 			if (num_axis < 0)
 			{
-				error = 162;
+				error = FreeTypeConstants.FT_Err_Ignore;
 				goto Fail;
 			}
 			
 			if (num_axis == 0 || num_axis > 4)
 			{
-				error = 3;
+				error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 				goto Fail;
 			}
 			
@@ -143,7 +143,7 @@ namespace Evneno.PDF
 					len = token.limit.offset - token.start.offset;
 					if (len == 0)
 					{
-						error = 3;
+						error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 						goto Fail;
 					}
 					blend.axis_names[n] = System.Text.Encoding.UTF8.GetString(token.start.buffer, token.start.offset, (int)len);
@@ -169,13 +169,13 @@ namespace Evneno.PDF
 			parser.funcs.to_token_array(parser, design_tokens, 16u, ref num_designs);
 			if (num_designs < 0)
 			{
-				error = 162;
+				error = FreeTypeConstants.FT_Err_Ignore;
 				goto Fail;
 			}
 			
 			if (num_designs == 0 || num_designs > 16)
 			{
-				error = 3;
+				error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 				goto Fail;
 			}
 			
@@ -188,7 +188,7 @@ namespace Evneno.PDF
 			}
 			else if (blend.num_designs != num_designs)
 			{
-				error = 3;
+				error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 				goto Fail;
 			}
 			
@@ -715,7 +715,7 @@ namespace Evneno.PDF
 				// the segment must fit into the remaining stream data
 				if (stream.pos > stream.size || size > stream.size - stream.pos)
 				{
-					error = 3;
+					error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 					goto Exit;
 				}
 			}
@@ -829,7 +829,7 @@ namespace Evneno.PDF
 					
 					if (stream.pos > stream.size || size > stream.size - stream.pos)
 					{
-						error = 3;
+						error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 						goto Fail;
 					}
 					
@@ -841,7 +841,7 @@ namespace Evneno.PDF
 				
 				if (parser.private_len == 0)
 				{
-					error = 3;
+					error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 					goto Fail;
 				}
 				
@@ -866,7 +866,7 @@ namespace Evneno.PDF
 					// if the stream changed between passes.
 					if (size > (ulong) parser.private_dict.buffer.Length - parser.private_len)
 					{
-						error = 3;
+						error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 						goto Fail;
 					}
 					
@@ -927,7 +927,7 @@ namespace Evneno.PDF
 					cur++;
 					if (cur.offset >= limit.offset)
 					{
-						error = 3;
+						error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 						goto Fail;
 					}
 				}
@@ -957,7 +957,7 @@ namespace Evneno.PDF
 
 				if (cur.offset >= limit.offset)
 				{
-					error = 3;
+					error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 					goto Fail;
 				}
 				

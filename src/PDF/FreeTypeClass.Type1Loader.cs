@@ -103,7 +103,7 @@ namespace Evneno.PDF
 							{
 								if (loader.charstrings.init == 0)
 								{
-									error = 3;
+									error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 								}
 							}
 
@@ -364,7 +364,7 @@ namespace Evneno.PDF
 					parser.cursor = start_binary;
 					if (!read_binary_data(parser, ref size_, ref base_))
 					{
-						return 3;
+						return FreeTypeConstants.FT_Err_Invalid_File_Format;
 					}
 
 					have_integer = false;
@@ -1077,7 +1077,7 @@ namespace Evneno.PDF
 					long len;
 					if (cur.offset + 1 >= limit.offset)
 					{
-						error = 3;
+						error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 						goto Fail;
 					}
 
