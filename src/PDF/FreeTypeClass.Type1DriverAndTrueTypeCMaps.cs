@@ -13,12 +13,12 @@ namespace Evneno.PDF
 			int error = 0;
 			T1_Parser parser = loader.parser;
 			PS_Blend blend;
-			T1_Token[] axis_tokens = new T1_Token[4];
+			T1_Token[] axis_tokens = new T1_Token[PSPrivate.T1_MAX_MM_AXIS];
 			int n;
 			
 			int num_axis = 0;
 			
-			parser.funcs.to_token_array(parser, axis_tokens, 4u, ref num_axis);
+			parser.funcs.to_token_array(parser, axis_tokens, PSPrivate.T1_MAX_MM_AXIS, ref num_axis);
 			
 			// A negative count from the token reader is an error to ignore; no axes, or more
 			// than 4, is an invalid file format.
@@ -28,7 +28,7 @@ namespace Evneno.PDF
 				goto Fail;
 			}
 			
-			if (num_axis == 0 || num_axis > 4)
+			if (num_axis == 0 || num_axis > PSPrivate.T1_MAX_MM_AXIS)
 			{
 				error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 				goto Fail;
@@ -50,7 +50,7 @@ namespace Evneno.PDF
 					T1_Token token;
 					PS_DesignMap map = blend.design_map[n];
 					
-					T1_Token[] point_tokens = new T1_Token[20];
+					T1_Token[] point_tokens = new T1_Token[FT_Constants.T1_MAX_MM_MAP_POINTS];
 					int p, num_points;
 					
 					num_points = 0;
@@ -58,9 +58,9 @@ namespace Evneno.PDF
 					token = axis_tokens[n];
 					parser.cursor = token.start;
 					parser.limit = token.limit;
-					parser.funcs.to_token_array(parser, point_tokens, 20u, ref num_points);
+					parser.funcs.to_token_array(parser, point_tokens, FT_Constants.T1_MAX_MM_MAP_POINTS, ref num_points);
 					
-					if (num_points <= 0 || num_points > 20)
+					if (num_points <= 0 || num_points > FT_Constants.T1_MAX_MM_MAP_POINTS)
 					{
 						error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 						goto Exit_Loop;
@@ -105,12 +105,12 @@ namespace Evneno.PDF
 		{
 			T1_Face face = (T1_Face) f;
 			T1_Loader loader = (T1_Loader) l;
-			T1_Token[] axis_tokens = new T1_Token[4];
+			T1_Token[] axis_tokens = new T1_Token[PSPrivate.T1_MAX_MM_AXIS];
 			int n;
 			int num_axis = 0;
 			int error = 0;
 			
-			loader.parser.funcs.to_token_array(loader.parser, axis_tokens, 4u, ref num_axis);
+			loader.parser.funcs.to_token_array(loader.parser, axis_tokens, PSPrivate.T1_MAX_MM_AXIS, ref num_axis);
 			
 			if (num_axis < 0)
 			{
@@ -118,7 +118,7 @@ namespace Evneno.PDF
 				goto Fail;
 			}
 			
-			if (num_axis == 0 || num_axis > 4)
+			if (num_axis == 0 || num_axis > PSPrivate.T1_MAX_MM_AXIS)
 			{
 				error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 				goto Fail;
@@ -158,7 +158,7 @@ namespace Evneno.PDF
 		{
 			T1_Face face = (T1_Face) f;
 			T1_Loader loader = (T1_Loader) l;
-			T1_Token[] design_tokens = new T1_Token[16];
+			T1_Token[] design_tokens = new T1_Token[PSPrivate.T1_MAX_MM_DESIGNS];
 			int num_designs = 0;
 			int n;
 			
@@ -166,14 +166,14 @@ namespace Evneno.PDF
 			T1_Parser parser = loader.parser;
 			PS_Blend blend = face.blend;
 			
-			parser.funcs.to_token_array(parser, design_tokens, 16u, ref num_designs);
+			parser.funcs.to_token_array(parser, design_tokens, PSPrivate.T1_MAX_MM_DESIGNS, ref num_designs);
 			if (num_designs < 0)
 			{
 				error = FreeTypeConstants.FT_Err_Ignore;
 				goto Fail;
 			}
 			
-			if (num_designs == 0 || num_designs > 16)
+			if (num_designs == 0 || num_designs > PSPrivate.T1_MAX_MM_DESIGNS)
 			{
 				error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 				goto Fail;

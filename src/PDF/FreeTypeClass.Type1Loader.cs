@@ -1276,19 +1276,19 @@ namespace Evneno.PDF
 			T1_Face face = (T1_Face)f;
 			T1_Loader loader = (T1_Loader)l;
 
-			T1_Token[] subtokens = new T1_Token[16];
+			T1_Token[] subtokens = new T1_Token[PSPrivate.T1_MAX_MM_DESIGNS];
 			int num_designs = 0;
 
 			T1_Parser parser = loader.parser;
 			int error = 0;
 
 			// this is a specialized version of `T1_Parse_Dict'
-			parser.funcs.to_token_array(parser, subtokens, 16, ref num_designs);
+			parser.funcs.to_token_array(parser, subtokens, PSPrivate.T1_MAX_MM_DESIGNS, ref num_designs);
 			if (num_designs < 0)
 			{
 				error = FreeTypeConstants.FT_Err_Ignore;
 			}
-			else if (num_designs == 0 || num_designs > 16)
+			else if (num_designs == 0 || num_designs > PSPrivate.T1_MAX_MM_DESIGNS)
 			{
 				error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 			}
@@ -1308,18 +1308,18 @@ namespace Evneno.PDF
 
 				for (n = 0; n < num_designs; n++)
 				{
-					T1_Token[] axis_tokens = new T1_Token[4];
+					T1_Token[] axis_tokens = new T1_Token[PSPrivate.T1_MAX_MM_AXIS];
 					int num_axis_designs = 0;
 
 					token = subtokens[n];
 
 					parser.cursor = new RavenColorPtr(token.start, 0);
 					parser.limit = new RavenColorPtr(token.limit, 0);
-					parser.funcs.to_token_array(parser, axis_tokens, 4, ref num_axis_designs);
+					parser.funcs.to_token_array(parser, axis_tokens, PSPrivate.T1_MAX_MM_AXIS, ref num_axis_designs);
 
 					if (n == 0)
 					{
-						if (num_axis_designs <= 0 || num_axis_designs > 4)
+						if (num_axis_designs <= 0 || num_axis_designs > PSPrivate.T1_MAX_MM_AXIS)
 						{
 							error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 							goto Exit;
