@@ -568,15 +568,15 @@ namespace Evneno.PDF
             }
 
             library.memory = memory;
-            library.raster_pool_size = 16384;// FT_RENDER_POOL_SIZE;
+            library.raster_pool_size = FT_Constants.FT_RENDER_POOL_SIZE;
 
-            library.raster_pool = new byte[16384];
+            library.raster_pool = new byte[FT_Constants.FT_RENDER_POOL_SIZE];
 
-            library.version_major = 2;
+            library.version_major = FT_Constants.FREETYPE_MAJOR;
 
-            library.version_minor = 2;
+            library.version_minor = FT_Constants.FREETYPE_MINOR;
 
-            library.version_patch = 1;
+            library.version_patch = FT_Constants.FREETYPE_PATCH;
 
             alibrary = library;
             return 0;
@@ -636,7 +636,7 @@ namespace Evneno.PDF
             int error = 0; // FT_Error          error;
 
             /* check whether we have enough room in the module stack. */
-            if (library.num_modules >= 32)// if ( library->num_modules >= FT_MAX_MODULES )
+            if (library.num_modules >= FT_Constants.FT_MAX_MODULES)
             {
                 error = 48;
                 goto Exit;// FT_THROW( Too_Many_Drivers );
