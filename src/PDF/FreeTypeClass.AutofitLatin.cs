@@ -325,8 +325,8 @@ namespace Evneno.PDF
         {
             // Twelve slots per list; each sample string has at most eight characters, so a zone
             // cannot overflow them.
-            long[] flats = new long[12];
-            long[] rounds = new long[12];
+            long[] flats = new long[FT_Constants.AF_LATIN_MAX_TEST_CHARACTERS];
+            long[] rounds = new long[FT_Constants.AF_LATIN_MAX_TEST_CHARACTERS];
 
             int nflats;
             int nrounds;
