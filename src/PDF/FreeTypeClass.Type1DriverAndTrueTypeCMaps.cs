@@ -13,24 +13,24 @@ namespace Evneno.PDF
 			int error = 0;
 			T1_Parser parser = loader.parser;
 			PS_Blend blend;
-			T1_Token[] axis_tokens = new T1_Token[4];
+			T1_Token[] axis_tokens = new T1_Token[PSPrivate.T1_MAX_MM_AXIS];
 			int n;
 			
 			int num_axis = 0;
 			
-			parser.funcs.to_token_array(parser, axis_tokens, 4u, ref num_axis);
+			parser.funcs.to_token_array(parser, axis_tokens, PSPrivate.T1_MAX_MM_AXIS, ref num_axis);
 			
-			// A negative count from the token reader means a syntax error (162); no axes, or more
-			// than 4, is an invalid argument (3).
+			// A negative count from the token reader is an error to ignore; no axes, or more
+			// than 4, is an invalid file format.
 			if (num_axis < 0)
 			{
-				error = 162;
+				error = FreeTypeConstants.FT_Err_Ignore;
 				goto Fail;
 			}
 			
-			if (num_axis == 0 || num_axis > 4)
+			if (num_axis == 0 || num_axis > PSPrivate.T1_MAX_MM_AXIS)
 			{
-				error = 3;
+				error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 				goto Fail;
 			}
 			
@@ -50,7 +50,7 @@ namespace Evneno.PDF
 					T1_Token token;
 					PS_DesignMap map = blend.design_map[n];
 					
-					T1_Token[] point_tokens = new T1_Token[20];
+					T1_Token[] point_tokens = new T1_Token[FT_Constants.T1_MAX_MM_MAP_POINTS];
 					int p, num_points;
 					
 					num_points = 0;
@@ -58,11 +58,11 @@ namespace Evneno.PDF
 					token = axis_tokens[n];
 					parser.cursor = token.start;
 					parser.limit = token.limit;
-					parser.funcs.to_token_array(parser, point_tokens, 20u, ref num_points);
+					parser.funcs.to_token_array(parser, point_tokens, FT_Constants.T1_MAX_MM_MAP_POINTS, ref num_points);
 					
-					if (num_points <= 0 || num_points > 20)
+					if (num_points <= 0 || num_points > FT_Constants.T1_MAX_MM_MAP_POINTS)
 					{
-						error = 3;
+						error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 						goto Exit_Loop;
 					}
 					
@@ -105,22 +105,22 @@ namespace Evneno.PDF
 		{
 			T1_Face face = (T1_Face) f;
 			T1_Loader loader = (T1_Loader) l;
-			T1_Token[] axis_tokens = new T1_Token[4];
+			T1_Token[] axis_tokens = new T1_Token[PSPrivate.T1_MAX_MM_AXIS];
 			int n;
 			int num_axis = 0;
 			int error = 0;
 			
-			loader.parser.funcs.to_token_array(loader.parser, axis_tokens, 4u, ref num_axis);
+			loader.parser.funcs.to_token_array(loader.parser, axis_tokens, PSPrivate.T1_MAX_MM_AXIS, ref num_axis);
 			
 			if (num_axis < 0)
 			{
-				error = 162;
+				error = FreeTypeConstants.FT_Err_Ignore;
 				goto Fail;
 			}
 			
-			if (num_axis == 0 || num_axis > 4)
+			if (num_axis == 0 || num_axis > PSPrivate.T1_MAX_MM_AXIS)
 			{
-				error = 3;
+				error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 				goto Fail;
 			}
 			
@@ -143,10 +143,10 @@ namespace Evneno.PDF
 					len = token.limit.offset - token.start.offset;
 					if (len == 0)
 					{
-						error = 3;
+						error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 						goto Fail;
 					}
-					blend.axis_names[n] = System.Text.Encoding.UTF8.GetString(token.start.buffer, (int)token.start.offset, (int)len);
+					blend.axis_names[n] = System.Text.Encoding.UTF8.GetString(token.start.buffer, token.start.offset, (int)len);
 				}
 			}
 			Fail:
@@ -158,7 +158,7 @@ namespace Evneno.PDF
 		{
 			T1_Face face = (T1_Face) f;
 			T1_Loader loader = (T1_Loader) l;
-			T1_Token[] design_tokens = new T1_Token[16];
+			T1_Token[] design_tokens = new T1_Token[PSPrivate.T1_MAX_MM_DESIGNS];
 			int num_designs = 0;
 			int n;
 			
@@ -166,16 +166,16 @@ namespace Evneno.PDF
 			T1_Parser parser = loader.parser;
 			PS_Blend blend = face.blend;
 			
-			parser.funcs.to_token_array(parser, design_tokens, 16u, ref num_designs);
+			parser.funcs.to_token_array(parser, design_tokens, PSPrivate.T1_MAX_MM_DESIGNS, ref num_designs);
 			if (num_designs < 0)
 			{
-				error = 162;
+				error = FreeTypeConstants.FT_Err_Ignore;
 				goto Fail;
 			}
 			
-			if (num_designs == 0 || num_designs > 16)
+			if (num_designs == 0 || num_designs > PSPrivate.T1_MAX_MM_DESIGNS)
 			{
-				error = 3;
+				error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 				goto Fail;
 			}
 			
@@ -188,7 +188,7 @@ namespace Evneno.PDF
 			}
 			else if (blend.num_designs != num_designs)
 			{
-				error = 3;
+				error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 				goto Fail;
 			}
 			
@@ -713,9 +713,9 @@ namespace Evneno.PDF
 				parser.in_pfb = true;
 				
 				// the segment must fit into the remaining stream data
-				if ((ulong) stream.pos > (ulong) stream.size || size > (ulong) stream.size - (ulong) stream.pos)
+				if (stream.pos > stream.size || size > stream.size - stream.pos)
 				{
-					error = 3;
+					error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 					goto Exit;
 				}
 			}
@@ -827,9 +827,9 @@ namespace Evneno.PDF
 					if (tag != 0x8002)
 						break;
 					
-					if ((ulong) stream.pos > (ulong) stream.size || size > (ulong) stream.size - (ulong) stream.pos)
+					if (stream.pos > stream.size || size > stream.size - stream.pos)
 					{
-						error = 3;
+						error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 						goto Fail;
 					}
 					
@@ -841,7 +841,7 @@ namespace Evneno.PDF
 				
 				if (parser.private_len == 0)
 				{
-					error = 3;
+					error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 					goto Fail;
 				}
 				
@@ -866,7 +866,7 @@ namespace Evneno.PDF
 					// if the stream changed between passes.
 					if (size > (ulong) parser.private_dict.buffer.Length - parser.private_len)
 					{
-						error = 3;
+						error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 						goto Fail;
 					}
 					
@@ -927,7 +927,7 @@ namespace Evneno.PDF
 					cur++;
 					if (cur.offset >= limit.offset)
 					{
-						error = 3;
+						error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 						goto Fail;
 					}
 				}
@@ -957,7 +957,7 @@ namespace Evneno.PDF
 
 				if (cur.offset >= limit.offset)
 				{
-					error = 3;
+					error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 					goto Fail;
 				}
 				
@@ -1002,7 +1002,7 @@ namespace Evneno.PDF
 				else
 				{
 					// binary data
-					System.Array.Copy(cur.ToBytes(), 0, parser.private_dict.buffer, (int)parser.private_dict.offset, (int)size);
+					System.Array.Copy(cur.ToBytes(), 0, parser.private_dict.buffer, parser.private_dict.offset, (int)size);
 				}
 			}
 			
@@ -1086,7 +1086,7 @@ namespace Evneno.PDF
 				// format, are skipped.
 				if (offset != 0 && offset <= face.cmap_size - 2)
 				{
-					RavenColorPtr cmap = new RavenColorPtr(p, (ulong) offset); // pointer into 'cmap' table
+					RavenColorPtr cmap = new RavenColorPtr(p, offset); // pointer into 'cmap' table
 					
 					// read format
 					uint format = FT_PEEK_USHORT(cmap);
@@ -1216,8 +1216,8 @@ namespace Evneno.PDF
 			
 			if (char_code < 65536)
 			{
-				uint char_lo = (uint)(char_code & 0xFF);
-				uint char_hi = (uint)(char_code >> 8);
+				uint char_lo = char_code & 0xFF;
+				uint char_hi = char_code >> 8;
 				
 				RavenColorPtr p = new RavenColorPtr(table, 6); // beginning of the sub-header keys
 				// The sub-header array starts right after the 6-byte header and the 512 bytes of
@@ -1274,7 +1274,7 @@ namespace Evneno.PDF
 				
 				// The subtraction is unsigned, so a low byte below first wraps to a large value
 				// and fails the idx < cnt test.
-				idx = (uint)(idx - first);
+				idx = idx - first;
 				
 				if (idx < cnt && offset != 0)
 				{
@@ -1284,7 +1284,7 @@ namespace Evneno.PDF
 					
 					idx = FT_PEEK_USHORT(subheader);
 					if (idx != 0)
-						gindex = (uint)((long) idx + delta & 0xFFFF);
+						gindex = (uint)(idx + delta & 0xFFFF);
 				}
 			}
 			
@@ -1324,7 +1324,7 @@ namespace Evneno.PDF
 							char_index = 0;
 						}
 						else
-							char_index = (uint)(code - first);
+							char_index = code - first;
 						
 						subheader.Inc((int)offset + (int)char_index * 2);
 						// The code is rebuilt as the high byte of the current 256 block plus the
@@ -1335,7 +1335,7 @@ namespace Evneno.PDF
 							uint offset2 = FT_NEXT_USHORT(subheader);
 							if (offset2 != 0)
 							{
-								gindex = (uint)((long) offset2 + delta & 0xFFFF);
+								gindex = (uint)(offset2 + delta & 0xFFFF);
 								if (gindex != 0)
 								{
 									result = charcode;
@@ -1444,7 +1444,7 @@ namespace Evneno.PDF
 									// A nonzero id is shifted by delta modulo 65536 before the
 									// glyph count check; a zero id means the code is not mapped
 									// and is never shifted.
-									idx = (uint)((long) idx + delta & 0xFFFF);
+									idx = (uint)(idx + delta & 0xFFFF);
 									if (idx >= ((TT_Validator)valid).num_glyphs)
 										return 16;
 								}

@@ -103,7 +103,7 @@ namespace Evneno.PDF
 							{
 								if (loader.charstrings.init == 0)
 								{
-									error = 3;
+									error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 								}
 							}
 
@@ -149,14 +149,14 @@ namespace Evneno.PDF
 								{
 									type1.encoding.char_index[j] = 0;
 									type1.encoding.char_name[j] = ".notdef";
-									string n_ = System.Text.Encoding.UTF8.GetString(loader.encoding_table.elements[j].ToBytes()).Split('\0')[0];
-									if (n_ != null)
+									string char_name = System.Text.Encoding.UTF8.GetString(loader.encoding_table.elements[j].ToBytes()).Split('\0')[0];
+									if (char_name != null)
 									{
 										for (n = 0; n < type1.num_glyphs; n++)
 										{
 											string glyph_name = type1.glyph_names[n];
 
-											if (String.Compare(n_, glyph_name) == 0)
+											if (String.Compare(char_name, glyph_name) == 0)
 											{
 												type1.encoding.char_index[j] = (ushort)n;
 												type1.encoding.char_name[j] = glyph_name;
@@ -364,7 +364,7 @@ namespace Evneno.PDF
 					parser.cursor = start_binary;
 					if (!read_binary_data(parser, ref size_, ref base_))
 					{
-						return 3;
+						return FreeTypeConstants.FT_Err_Invalid_File_Format;
 					}
 
 					have_integer = false;
@@ -465,7 +465,7 @@ namespace Evneno.PDF
 								T1_Field field)
 		{
 			int error;
-			FieldSetterByName[] pura;
+			FieldSetterByName[] objects;
 			FieldSetterByName fsn;
 			uint num_objects;
 			PS_Blend blend;
@@ -485,65 +485,65 @@ namespace Evneno.PDF
 			switch (field.location)
 			{
 			case T1_FieldLocation.T1_FIELD_LOCATION_FONT_INFO:
-				fsn = (FieldSetterByName)face.type1.font_info;
-				pura = new FieldSetterByName[] { fsn };
+				fsn = face.type1.font_info;
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				if (blend != null)
 				{
-					pura = blend.font_infos;
+					objects = blend.font_infos;
 					num_objects = blend.num_designs;
 				}
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_FONT_EXTRA:
-				fsn = (FieldSetterByName)face.type1.font_extra;
-				pura = new FieldSetterByName[] { fsn };
+				fsn = face.type1.font_extra;
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_PRIVATE:
-				fsn = (FieldSetterByName)face.type1.private_dict;
-				pura = new FieldSetterByName[] { fsn };
+				fsn = face.type1.private_dict;
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				if (blend != null)
 				{
-					pura = blend.privates;
+					objects = blend.privates;
 					num_objects = blend.num_designs;
 				}
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_BBOX:
-				fsn = (FieldSetterByName)face.type1.font_bbox;
-				pura = new FieldSetterByName[] { fsn };
+				fsn = face.type1.font_bbox;
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				if (blend != null)
 				{
-					pura = blend.bboxes;
+					objects = blend.bboxes;
 					num_objects = blend.num_designs;
 				}
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_LOADER:
-				fsn = (FieldSetterByName)loader;
-				pura = new FieldSetterByName[] { fsn };
+				fsn = loader;
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_FACE:
-				fsn = (FieldSetterByName)face;
-				pura = new FieldSetterByName[] { fsn };
+				fsn = face;
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				break;
 
 			case T1_FieldLocation.T1_FIELD_LOCATION_BLEND:
-				fsn = (FieldSetterByName)face.blend;
-				pura = new FieldSetterByName[] { fsn };
+				fsn = face.blend;
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 				break;
 
 			default:
-				fsn = (FieldSetterByName)face.type1;
-				pura = new FieldSetterByName[] { fsn };
+				fsn = face.type1;
+				objects = new FieldSetterByName[] { fsn };
 				num_objects = 0;
 			break;
 			}
@@ -556,11 +556,11 @@ namespace Evneno.PDF
 			if (field.type == T1_FieldType.T1_FIELD_TYPE_INTEGER_ARRAY ||
 				field.type == T1_FieldType.T1_FIELD_TYPE_FIXED_ARRAY)
 			{
-				error = loader.parser.funcs.load_field_table(loader.parser, field, pura, num_objects, ref arraysize);
+				error = loader.parser.funcs.load_field_table(loader.parser, field, objects, num_objects, ref arraysize);
 			}
 			else
 			{
-				error = loader.parser.funcs.load_field(loader.parser, field, pura, num_objects, ref arraysize);
+				error = loader.parser.funcs.load_field(loader.parser, field, objects, num_objects, ref arraysize);
 			}
 
 			return error;
@@ -637,23 +637,23 @@ namespace Evneno.PDF
 				return;
 			}
 			// check XXyy of matrix to compute `units_per_EM'
-			var energy = Math.Abs(temp[3]);
-			if (energy == 0)
+			var temp_scale = Math.Abs(temp[3]);
+			if (temp_scale == 0)
 			{
 				parser.error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 				return;
 			}
 
-			root.units_per_EM = (ushort)(FT_DivFix(0x3E8L << 16, energy) >> 16);
+			root.units_per_EM = (ushort)(FT_DivFix(0x3E8L << 16, temp_scale) >> 16);
 
 			// we need to scale the values by 1.0/temp[3]
-			if (energy != 0x10000L)
+			if (temp_scale != 0x10000L)
 			{
-				temp[0] = FT_DivFix(temp[0], energy);
-				temp[1] = FT_DivFix(temp[1], energy);
-				temp[2] = FT_DivFix(temp[2], energy);
-				temp[4] = FT_DivFix(temp[4], energy);
-				temp[5] = FT_DivFix(temp[5], energy);
+				temp[0] = FT_DivFix(temp[0], temp_scale);
+				temp[1] = FT_DivFix(temp[1], temp_scale);
+				temp[2] = FT_DivFix(temp[2], temp_scale);
+				temp[4] = FT_DivFix(temp[4], temp_scale);
+				temp[5] = FT_DivFix(temp[5], temp_scale);
 				temp[3] = temp[3] < 0 ? -0x10000L : 0x10000L;
 			}
 
@@ -1077,7 +1077,7 @@ namespace Evneno.PDF
 					long len;
 					if (cur.offset + 1 >= limit.offset)
 					{
-						error = 3;
+						error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 						goto Fail;
 					}
 
@@ -1215,7 +1215,7 @@ namespace Evneno.PDF
 					// notdef_index is zero if /.notdef isn't found
 					// add an entry for /.notdef otherwise
 
-					byte[] notdef_glyph = new byte[] { (byte)139, (byte)247, (byte)225, (byte)13, (byte)14 };
+					byte[] notdef_glyph = new byte[] { 139, 247, 225, 13, 14 };
 
 					string notdef_name = ".notdef";
 
@@ -1276,19 +1276,19 @@ namespace Evneno.PDF
 			T1_Face face = (T1_Face)f;
 			T1_Loader loader = (T1_Loader)l;
 
-			T1_Token[] subtokens = new T1_Token[16];
+			T1_Token[] subtokens = new T1_Token[PSPrivate.T1_MAX_MM_DESIGNS];
 			int num_designs = 0;
 
 			T1_Parser parser = loader.parser;
 			int error = 0;
 
 			// this is a specialized version of `T1_Parse_Dict'
-			parser.funcs.to_token_array(parser, subtokens, 16, ref num_designs);
+			parser.funcs.to_token_array(parser, subtokens, PSPrivate.T1_MAX_MM_DESIGNS, ref num_designs);
 			if (num_designs < 0)
 			{
 				error = FreeTypeConstants.FT_Err_Ignore;
 			}
-			else if (num_designs == 0 || num_designs > 16)
+			else if (num_designs == 0 || num_designs > PSPrivate.T1_MAX_MM_DESIGNS)
 			{
 				error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 			}
@@ -1308,18 +1308,18 @@ namespace Evneno.PDF
 
 				for (n = 0; n < num_designs; n++)
 				{
-					T1_Token[] axis_tokens = new T1_Token[4];
+					T1_Token[] axis_tokens = new T1_Token[PSPrivate.T1_MAX_MM_AXIS];
 					int num_axis_designs = 0;
 
 					token = subtokens[n];
 
 					parser.cursor = new RavenColorPtr(token.start, 0);
 					parser.limit = new RavenColorPtr(token.limit, 0);
-					parser.funcs.to_token_array(parser, axis_tokens, 4, ref num_axis_designs);
+					parser.funcs.to_token_array(parser, axis_tokens, PSPrivate.T1_MAX_MM_AXIS, ref num_axis_designs);
 
 					if (n == 0)
 					{
-						if (num_axis_designs <= 0 || num_axis_designs > 4)
+						if (num_axis_designs <= 0 || num_axis_designs > PSPrivate.T1_MAX_MM_AXIS)
 						{
 							error = FreeTypeConstants.FT_Err_Invalid_File_Format;
 							goto Exit;

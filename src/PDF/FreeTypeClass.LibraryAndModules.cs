@@ -118,7 +118,7 @@ namespace Evneno.PDF
                      "smooth",
                      0x10000L,
                      0x20000L,
-                  (object)0,
+                  0,
                      new FT_Module_Constructor(ft_smooth_init),
                      null,
                      null,
@@ -141,7 +141,7 @@ namespace Evneno.PDF
                      "raster1",
                      0x10000L,
                      0x20000L,
-                     (object)0,
+                     0,
                      new FT_Module_Constructor(ft_raster1_init),
                      null,
                      null,
@@ -163,7 +163,7 @@ namespace Evneno.PDF
                       "type1",
                      0x10000L,
                      0x20000L,
-                     (object)0,
+                     0,
                     new FT_Module_Constructor(T1_Driver_Init),//Driver_Init
                     new FT_Module_Destructor(T1_Driver_Done),//Driver Done
                      new FT_Module_Requester(Get_Interface),//t1_get_interface
@@ -349,7 +349,7 @@ namespace Evneno.PDF
 
                   0x20000L,
 
-                  (object)sv_ps_cmaps,
+                  sv_ps_cmaps,
 
                   null,
 
@@ -419,7 +419,7 @@ namespace Evneno.PDF
 
                      0x20000L,
 
-                     (object)0,
+                     0,
 
                      new FT_Module_Constructor(cff_driver_init),
 
@@ -568,15 +568,15 @@ namespace Evneno.PDF
             }
 
             library.memory = memory;
-            library.raster_pool_size = 16384;// FT_RENDER_POOL_SIZE;
+            library.raster_pool_size = FT_Constants.FT_RENDER_POOL_SIZE;
 
-            library.raster_pool = new byte[16384];
+            library.raster_pool = new byte[FT_Constants.FT_RENDER_POOL_SIZE];
 
-            library.version_major = 2;
+            library.version_major = FT_Constants.FREETYPE_MAJOR;
 
-            library.version_minor = 2;
+            library.version_minor = FT_Constants.FREETYPE_MINOR;
 
-            library.version_patch = 1;
+            library.version_patch = FT_Constants.FREETYPE_PATCH;
 
             alibrary = library;
             return 0;
@@ -636,7 +636,7 @@ namespace Evneno.PDF
             int error = 0; // FT_Error          error;
 
             /* check whether we have enough room in the module stack. */
-            if (library.num_modules >= 32)// if ( library->num_modules >= FT_MAX_MODULES )
+            if (library.num_modules >= FT_Constants.FT_MAX_MODULES)
             {
                 error = 48;
                 goto Exit;// FT_THROW( Too_Many_Drivers );
@@ -774,9 +774,7 @@ namespace Evneno.PDF
         /// </summary>
         internal static void ft_set_current_renderer(FT_Library library)
         {
-            FT_Renderer cur_Render = FT_Lookup_Renderer(library, FT_Glyph_Format.FT_GLYPH_FORMAT_OUTLINE, null);
-
-            library.cur_renderer = cur_Render;//library->cur_renderer = render;
+            library.cur_renderer = FT_Lookup_Renderer(library, FT_Glyph_Format.FT_GLYPH_FORMAT_OUTLINE, null);
         }
 
 
@@ -1040,8 +1038,7 @@ namespace Evneno.PDF
                 {
                     case FT_Size_Request_Type.FT_SIZE_REQUEST_TYPE_NOMINAL:
                         {
-                            ulong h1 = face.units_per_EM; //h = w = face.units_per_EM;
-                            h = w = (long)h1;
+                            h = w = face.units_per_EM;
                             // The nominal, real-dimension, bbox and cell cases only set w and h in
                             // font units. They then jump to the shared scaling code under the MAX
                             // case rather than breaking out of the switch.
@@ -1200,8 +1197,8 @@ namespace Evneno.PDF
             {
                 // The scale is computed so that units_per_EM maps onto the strike's ppem. Outline
                 // metrics then agree with the chosen bitmap strike.
-                metrics.x_scale = FT_DivFix(bsize.x_ppem, (int)face.units_per_EM);//metrics->x_scale = FT_DivFix( bsize->x_ppem, (FT_Long)face->units_per_EM );
-                metrics.y_scale = FT_DivFix(bsize.y_ppem, (int)face.units_per_EM);//metrics->y_scale = FT_DivFix( bsize->y_ppem, (FT_Long)face->units_per_EM );
+                metrics.x_scale = FT_DivFix(bsize.x_ppem, face.units_per_EM);//metrics->x_scale = FT_DivFix( bsize->x_ppem, (FT_Long)face->units_per_EM );
+                metrics.y_scale = FT_DivFix(bsize.y_ppem, face.units_per_EM);//metrics->y_scale = FT_DivFix( bsize->y_ppem, (FT_Long)face->units_per_EM );
 
                 ft_recompute_scaled_metrics(face, metrics);//ft_recompute_scaled_metrics( face, metrics );
             }
